@@ -34,6 +34,7 @@ public enum EGameVersions//游戏版本
 {
     Foreign,//国外
     Chinese,//国内
+    Apple,//苹果
 }
 
 public enum EEventID

@@ -31,7 +31,7 @@ public class GL_FileReadWirte
     {
         object result = null;
 
-        Stream stream = File.Open(_filePath, FileMode.Open);
+        Stream stream = File.Open(_filePath, FileMode.OpenOrCreate);
         if (null == stream || 0 == stream.Length)
         {
             stream.Close();

@@ -221,7 +221,7 @@ public class GL_Fisherman : MonoBehaviour
         // count is compared with _fishhookMaxValue.
         _curfishhookValue += 1;
 
-        if (fish._fishType == EFishType.Good)
+        if (fish._fishType == EFishType.Normal)
         {
             _goodFishs.Add(fish);
         }

@@ -63,11 +63,13 @@ public class GL_Game : Mono_Singleton<GL_Game>
         // Data must be loaded before the language is set and before the first-game check below
         // reads _isFirstGame.
         _coreData.LoadData();
-        _coreData.SetLanguage(_gameVersions == EGameVersions.Chinese ? ELanguage.Chinese : ELanguage.English);
+        _coreData.SetLanguage(_gameVersions == EGameVersions.Chinese ? ELanguage.CN : ELanguage.EN);
         //将 输入 初始化
         _input = gameObject.GetComponent<GL_Input>();
         //将 渔民 初始化
         _fisherman.Init();
+        //将 控制台 初始化
+        new GL_ConsoleOrderManage(gameObject);
         #endregion
 
         #region 直接进入钓鱼界面
@@ -75,7 +77,7 @@ public class GL_Game : Mono_Singleton<GL_Game>
         // shows the tutorial.
         if (Mono_Singleton<GL_CoreData>._instance._isFirstGame)
         {
-            if (_gameVersions == EGameVersions.English)
+            if (_gameVersions == EGameVersions.Foreign)
             {
                 UGUIManager.Instance.ShowUI(UI_Path.Win_UserPolicy);
             }

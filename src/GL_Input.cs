@@ -13,7 +13,7 @@ public class GL_Input : MonoBehaviour
     {
         // Esc is read only in the English version. It is checked before the Advert/Exit early
         // return, so Esc still closes the exit window.
-        if (Mono_Singleton<GL_Game>._instance._gameVersions == EGameVersions.English)
+        if (Mono_Singleton<GL_Game>._instance._gameVersions == EGameVersions.Foreign)
         {
             if (Input.GetKeyDown(KeyCode.Escape))
             {

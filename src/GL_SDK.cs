@@ -134,6 +134,7 @@ public class GL_SDK : Mono_Singleton<GL_SDK>
         if (Mono_Singleton<GL_Game>._instance._gameVersions == EGameVersions.Chinese)
             return;
 
+        Singleton<GL_AD_Logic>._instance.CB_AdPlayCompleted(param);
         Debug.LogError("~~~视频播放完成后调用: " + param);
     }
 

@@ -1,18 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// WaterUp is the state LoadData sets for returning players.
-/// </summary>
-public enum EGameState
-{
-    Stop,                       //停止
-    Cast,                       //抛竿
-    Dropping,
-    WaterUp,                    //水面上 - 调整钓竿
-    WaterDown,                  //水面下 - 鱼钩下降
-    FastFalling,                //快速下降
-}
-
 [System.Serializable]
 
 //入库的数据

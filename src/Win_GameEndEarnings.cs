@@ -82,7 +82,7 @@ public class Win_GameEndEarnings : Window_Base_UGUI
 
         setText("t_earnings", "+$" + sum);
         string besttip;
-        if (Mono_Singleton<GL_CoreData>._instance.Language == ELanguage.CH)
+        if (Mono_Singleton<GL_CoreData>._instance.Language == ELanguage.CN)
         {
             besttip = "最高分: ";
         }

@@ -53,9 +53,9 @@ public class Win_GameMain : Window_Base_UGUI
             });
         }
         
-        var isCHLanguage = Mono_Singleton<GL_CoreData>._instance.Language == ELanguage.CH;
+        var isCHLanguage = Mono_Singleton<GL_CoreData>._instance.Language == ELanguage.CN;
 
-        // The bottom share bar and VIP entry are hidden for the CH language.
+        // The bottom share bar and VIP entry are hidden for the CN language.
         getGameObject("bottom_root").SetActive(!isCHLanguage);
         getGameObject("obj_vip").SetActive(!isCHLanguage);
 
@@ -81,8 +81,8 @@ public class Win_GameMain : Window_Base_UGUI
         ChangeMoney();
         ShowTorpedo();
 
-        // Outside CH the VIP entry hides once subscribed; in CH it stays hidden as set in Refresh.
-        if(!Mono_Singleton<GL_CoreData>._instance.Language.Equals(ELanguage.CH))
+        // Outside CN the VIP entry hides once subscribed; in CN it stays hidden as set in Refresh.
+        if(!Mono_Singleton<GL_CoreData>._instance.Language.Equals(ELanguage.CN))
             getGameObject("obj_vip").SetActive(!Mono_Singleton<GL_CoreData>._instance._isSubscription);
 
         // The chest button is visible only while the chest countdown is above zero.
@@ -293,7 +293,7 @@ public class Win_GameMain : Window_Base_UGUI
                 break;
         }
         string minstr = "/min";
-        if (Mono_Singleton<GL_CoreData>._instance.Language == ELanguage.CH) {
+        if (Mono_Singleton<GL_CoreData>._instance.Language == ELanguage.CN) {
             minstr = "/分钟";
         }
         
@@ -328,7 +328,7 @@ public class Win_GameMain : Window_Base_UGUI
                 break;
         }
         string fishStr = "FISH";
-        if(Mono_Singleton<GL_CoreData>._instance.Language == ELanguage.CH)
+        if(Mono_Singleton<GL_CoreData>._instance.Language == ELanguage.CN)
         {
             fishStr = "条鱼";
         }

@@ -32,9 +32,9 @@ public class Win_ShareTip : Window_Base_UGUI
     {
         if (go == getUIGameObject<Button>("btn_share"))
         {
-            // Share opens the main menu's share panel only if that window exists; the tip closes
-            // either way.
-            Win_GameMain uiGame = UGUIManager.Instance.GetUI("Win_GameMain") as Win_GameMain;
+            // Share opens the main menu's share panel only if that window (made from
+            // UI_Path.Win_GameMain, so named Win_Main) exists; the tip closes either way.
+            Win_GameMain uiGame = UGUIManager.Instance.GetUI(UI_Path.Win_GameMain) as Win_GameMain;
             if (uiGame != null)
             {
                 uiGame.ShareDo();

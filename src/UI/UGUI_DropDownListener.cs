@@ -1,0 +1,28 @@
+using UnityEngine;
+
+namespace UI
+{
+    /// <summary>
+    /// 下拉框的选择和点击转发给所在的界面
+    /// </summary>
+    public class UGUI_DropDownListener : MonoBehaviour
+    {
+        public UGUI_Base notifyGo;
+
+        public void OnDropdownChange(int value)
+        {
+            if (notifyGo != null)
+            {
+                notifyGo.onDropdownChange(gameObject, value);
+            }
+        }
+
+        public void OnClick()
+        {
+            if (notifyGo != null)
+            {
+                notifyGo.onDropdownClick(gameObject);
+            }
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace UI
+{
+    /// <summary>
+    /// Toggle改变转发给所在的界面，带上它的ToggleGroup物体
+    /// </summary>
+    public class UGUI_ToggleListener : MonoBehaviour
+    {
+        public UGUI_Base notifyGo;
+        public GameObject toggleGroup;
+
+        public void OnClickToggle(bool isOn)
+        {
+            if (notifyGo != null)
+            {
+                notifyGo.onToggleChange(toggleGroup, gameObject, isOn);
+            }
+        }
+    }
+}

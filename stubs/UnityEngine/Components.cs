@@ -1,0 +1,187 @@
+// Stand-in for Unity's Camera, renderers, Animator, audio and asset types (Sprite, Texture2D, AudioClip, Font, Material): they keep what is set on them; nothing is drawn or played.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    // An orthographic camera looking along +z; the screen is Screen.width x Screen.height, origin bottom-left.
+    public class Camera : Behaviour
+    {
+        public bool orthographic = true;
+        public float orthographicSize = 5f;
+
+        public float aspect => Screen.width / (float)Screen.height;
+
+        // The first enabled camera on an active object tagged "MainCamera", or null.
+        public static Camera main
+        {
+            get
+            {
+                foreach (Camera cam in Object.FindObjectsOfType<Camera>())
+                {
+                    if (cam != null && cam.enabled && cam.gameObject.activeInHierarchy && cam.gameObject.tag == "MainCamera")
+                        return cam;
+                }
+                return null;
+            }
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 c = transform.position;
+            float w = Screen.width, h = Screen.height;
+            return new Vector3(
+                (position.x - c.x) / (orthographicSize * aspect) * w / 2f + w / 2f,
+                (position.y - c.y) / orthographicSize * h / 2f + h / 2f,
+                position.z - c.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            Vector3 c = transform.position;
+            float w = Screen.width, h = Screen.height;
+            return new Vector3(
+                (position.x - w / 2f) / (w / 2f) * (orthographicSize * aspect) + c.x,
+                (position.y - h / 2f) / (h / 2f) * orthographicSize + c.y,
+                position.z + c.z);
+        }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public int sortingOrder;
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+    }
+
+    public class LineRenderer : Renderer
+    {
+        private List<Vector3> positions = new List<Vector3>();
+
+        public int positionCount
+        {
+            get => positions.Count;
+            set
+            {
+                while (positions.Count < value) positions.Add(Vector3.zero);
+                if (positions.Count > value) positions.RemoveRange(value, positions.Count - value);
+            }
+        }
+
+        // Grows the line when the index is past its end.
+        public void SetPosition(int index, Vector3 position)
+        {
+            if (index >= positions.Count) positionCount = index + 1;
+            positions[index] = position;
+        }
+
+        public Vector3 GetPosition(int index) =>
+            index >= 0 && index < positions.Count ? positions[index] : Vector3.zero;
+    }
+
+    // Records the state last asked for; no animation runs.
+    public class Animator : Behaviour
+    {
+        [NonSerialized] public float speed = 1f;
+        [NonSerialized] public string currentState;
+
+        public void Play(string stateName) { currentState = stateName; }
+
+        public void Play(string stateName, int layer, float normalizedTime) { currentState = stateName; }
+    }
+
+    public class Sprite : Object
+    {
+        public Texture2D texture;
+        public Rect rect;
+        public Vector2 pivot;
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            return new Sprite { texture = texture, rect = rect, pivot = pivot };
+        }
+    }
+
+    public class Texture2D : Object
+    {
+        private int _width;
+        private int _height;
+        private Color[] _pixels;
+
+        public Texture2D(int width, int height)
+        {
+            _width = width;
+            _height = height;
+            _pixels = new Color[Math.Max(0, width) * Math.Max(0, height)];
+        }
+
+        public int width => _width;
+        public int height => _height;
+
+        public void SetPixel(int x, int y, Color color)
+        {
+            if (x >= 0 && x < _width && y >= 0 && y < _height) _pixels[y * _width + x] = color;
+        }
+
+        public Color GetPixel(int x, int y)
+        {
+            if (x >= 0 && x < _width && y >= 0 && y < _height) return _pixels[y * _width + x];
+            return Color.clear;
+        }
+
+        public void Apply() { }
+    }
+
+    // A name and a length; there is no sound data.
+    public class AudioClip : Object
+    {
+        private int _samples;
+        private int _channels;
+        private int _frequency;
+
+        public int samples => _samples;
+        public int channels => _channels;
+        public int frequency => _frequency;
+        public float length => _frequency > 0 ? _samples / (float)_frequency : 0f;
+
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            AudioClip clip = new AudioClip { _samples = lengthSamples, _channels = channels, _frequency = frequency };
+            clip.name = name;
+            return clip;
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public bool loop;
+        public bool mute;
+
+        [NonSerialized] private bool _playing;
+
+        public bool isPlaying => _playing;
+
+        public void Play() { _playing = true; }
+        public void Stop() { _playing = false; }
+    }
+
+    public class Font : Object
+    {
+        public Font() { }
+        public Font(string name) { this.name = name; }
+    }
+
+    public class Material : Object
+    {
+        public Material() { }
+        public Material(Material source) { name = source != null ? source.name : ""; }
+    }
+}

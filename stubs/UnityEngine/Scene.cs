@@ -1,0 +1,43 @@
+// Stand-in for Unity's scene loading: LoadSceneAsync builds the scene the host registered under that name
+// (Player.RegisterScene) and completes on a later frame.
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode
+    {
+        Single,
+        Additive,
+    }
+
+    public static class SceneManager
+    {
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        {
+            System.Action build;
+            if (!Player.s_Scenes.TryGetValue(sceneName, out build))
+            {
+                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
+                return null;
+            }
+            AsyncOperation op = new AsyncOperation();
+            Player.Later(() =>
+            {
+                if (mode == LoadSceneMode.Single)
+                {
+                    foreach (GameObject go in Engine.Objects())
+                    {
+                        if (go.transform.m_Parent == null && !go.m_Persistent)
+                        {
+                            Engine.DestroyNow(go);
+                        }
+                    }
+                }
+                build();
+                op.progress = 1f;
+                op.isDone = true;
+            });
+            return op;
+        }
+    }
+}

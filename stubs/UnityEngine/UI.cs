@@ -1,0 +1,811 @@
+// Stand-in for Unity's UnityEngine.UI (uGUI): Graphic, Image, Text, Selectable, Button, Toggle, ToggleGroup, Slider,
+// Dropdown, Canvas, GraphicRaycaster, Mask, MaskUtilities, StencilMaterial, LayoutRebuilder. Plain: nothing is drawn
+// and nothing is laid out; the components keep their settings and raise their events.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.Rendering;
+
+namespace UnityEngine.UI
+{
+    public class Canvas : Behaviour
+    {
+        public int sortingOrder;
+        public bool overrideSorting;
+        public Camera worldCamera;
+    }
+
+    public class GraphicRaycaster : UIBehaviour
+    {
+    }
+
+    public abstract class Graphic : UIBehaviour
+    {
+        [SerializeField] Color m_Color = Color.white;
+        [SerializeField] bool m_RaycastTarget = true;
+        [SerializeField] Material m_Material;
+
+        public virtual Color color
+        {
+            get { return m_Color; }
+            set { m_Color = value; }
+        }
+
+        public virtual bool raycastTarget
+        {
+            get { return m_RaycastTarget; }
+            set { m_RaycastTarget = value; }
+        }
+
+        // The material set on this graphic (null when none was set).
+        public virtual Material material
+        {
+            get { return m_Material; }
+            set { m_Material = value; }
+        }
+
+        public virtual Material materialForRendering
+        {
+            get { return material; }
+        }
+
+        public RectTransform rectTransform
+        {
+            get { return transform as RectTransform; }
+        }
+
+        // The nearest Canvas on this object or its parents.
+        public Canvas canvas
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parent)
+                {
+                    Canvas c = t.GetComponent<Canvas>();
+                    if (c != null)
+                    {
+                        return c;
+                    }
+                }
+                return null;
+            }
+        }
+
+        public virtual void SetAllDirty()
+        {
+        }
+
+        public virtual void SetMaterialDirty()
+        {
+        }
+
+        public virtual void SetVerticesDirty()
+        {
+        }
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+        public bool maskable = true;
+        [NonSerialized] protected bool m_ShouldRecalculateStencil = true;
+        [NonSerialized] protected int m_StencilValue;
+        [NonSerialized] protected Material m_MaskMaterial;
+
+        public virtual Material GetModifiedMaterial(Material baseMaterial)
+        {
+            return baseMaterial;
+        }
+
+        public override Material materialForRendering
+        {
+            get { return GetModifiedMaterial(material); }
+        }
+
+        public virtual void RecalculateMasking()
+        {
+            m_ShouldRecalculateStencil = true;
+        }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            m_ShouldRecalculateStencil = true;
+        }
+
+        protected override void OnDisable()
+        {
+            m_ShouldRecalculateStencil = true;
+            StencilMaterial.Remove(m_MaskMaterial);
+            m_MaskMaterial = null;
+            base.OnDisable();
+        }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+
+        [SerializeField] Sprite m_Sprite;
+        [NonSerialized] Sprite m_OverrideSprite;
+        [SerializeField] float m_FillAmount = 1f;
+        public Type type = Type.Simple;
+        public bool preserveAspect;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; }
+        }
+
+        // Shown instead of sprite while set; reads back as sprite when none is set.
+        public Sprite overrideSprite
+        {
+            get { return m_OverrideSprite != null ? m_OverrideSprite : m_Sprite; }
+            set { m_OverrideSprite = value; }
+        }
+
+        public float fillAmount
+        {
+            get { return m_FillAmount; }
+            set { m_FillAmount = Math.Max(0f, Math.Min(1f, value)); }
+        }
+
+        // Sizes the RectTransform to the shown sprite's rect; does nothing without a sprite.
+        public virtual void SetNativeSize()
+        {
+            Sprite s = overrideSprite;
+            RectTransform rt = rectTransform;
+            if (s != null && rt != null)
+            {
+                Rect r = s.rect;
+                rt.sizeDelta = new Vector2(r.width, r.height);
+            }
+        }
+    }
+
+    public class Text : MaskableGraphic
+    {
+        [SerializeField] string m_Text = string.Empty;
+        [SerializeField] Font m_Font;
+        [SerializeField] int m_FontSize = 14;
+        public TextAnchor alignment = TextAnchor.UpperLeft;
+        public bool supportRichText = true;
+        public float lineSpacing = 1f;
+
+        public virtual string text
+        {
+            get { return m_Text; }
+            set { m_Text = value ?? string.Empty; }
+        }
+
+        public Font font
+        {
+            get { return m_Font; }
+            set { m_Font = value; }
+        }
+
+        public int fontSize
+        {
+            get { return m_FontSize; }
+            set { m_FontSize = value; }
+        }
+
+        // Longest line length * fontSize * 0.5 (0 for empty text).
+        public virtual float preferredWidth
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(m_Text))
+                {
+                    return 0f;
+                }
+                int longest = 0;
+                foreach (string line in m_Text.Split('\n'))
+                {
+                    longest = Math.Max(longest, line.Length);
+                }
+                return longest * m_FontSize * 0.5f;
+            }
+        }
+
+        // Line count * fontSize * 1.2 (0 for empty text).
+        public virtual float preferredHeight
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(m_Text))
+                {
+                    return 0f;
+                }
+                return m_Text.Split('\n').Length * m_FontSize * 1.2f;
+            }
+        }
+    }
+
+    [Serializable]
+    public struct ColorBlock
+    {
+        public Color normalColor;
+        public Color highlightedColor;
+        public Color pressedColor;
+        public Color selectedColor;
+        public Color disabledColor;
+        public float colorMultiplier;
+        public float fadeDuration;
+
+        public static ColorBlock defaultColorBlock
+        {
+            get
+            {
+                ColorBlock cb = new ColorBlock();
+                cb.normalColor = new Color(1f, 1f, 1f, 1f);
+                cb.highlightedColor = new Color(245f / 255f, 245f / 255f, 245f / 255f, 1f);
+                cb.pressedColor = new Color(200f / 255f, 200f / 255f, 200f / 255f, 1f);
+                cb.selectedColor = cb.highlightedColor;
+                cb.disabledColor = new Color(200f / 255f, 200f / 255f, 200f / 255f, 128f / 255f);
+                cb.colorMultiplier = 1f;
+                cb.fadeDuration = 0.1f;
+                return cb;
+            }
+        }
+    }
+
+    [Serializable]
+    public struct Navigation
+    {
+        public enum Mode { None, Horizontal, Vertical, Automatic, Explicit }
+
+        public Mode mode;
+        public Selectable selectOnUp;
+        public Selectable selectOnDown;
+        public Selectable selectOnLeft;
+        public Selectable selectOnRight;
+
+        public static Navigation defaultNavigation
+        {
+            get
+            {
+                Navigation n = new Navigation();
+                n.mode = Mode.Automatic;
+                return n;
+            }
+        }
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+
+        [SerializeField] bool m_Interactable = true;
+        [SerializeField] Transition m_Transition = Transition.ColorTint;
+        [SerializeField] ColorBlock m_Colors = ColorBlock.defaultColorBlock;
+        [SerializeField] Navigation m_Navigation = Navigation.defaultNavigation;
+        [SerializeField] Graphic m_TargetGraphic;
+
+        public bool interactable
+        {
+            get { return m_Interactable; }
+            set { m_Interactable = value; }
+        }
+
+        public Transition transition
+        {
+            get { return m_Transition; }
+            set { m_Transition = value; }
+        }
+
+        public ColorBlock colors
+        {
+            get { return m_Colors; }
+            set { m_Colors = value; }
+        }
+
+        public Navigation navigation
+        {
+            get { return m_Navigation; }
+            set { m_Navigation = value; }
+        }
+
+        public Graphic targetGraphic
+        {
+            get { return m_TargetGraphic; }
+            set { m_TargetGraphic = value; }
+        }
+
+        public Image image
+        {
+            get { return m_TargetGraphic as Image; }
+            set { m_TargetGraphic = value; }
+        }
+
+        public virtual bool IsInteractable()
+        {
+            return m_Interactable;
+        }
+    }
+
+    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return m_OnClick; }
+            set { m_OnClick = value; }
+        }
+
+        void Press()
+        {
+            if (!IsActive() || !IsInteractable())
+            {
+                return;
+            }
+            m_OnClick.Invoke();
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            Press();
+        }
+
+        public virtual void OnSubmit(BaseEventData eventData)
+        {
+            Press();
+        }
+    }
+
+    public class ToggleGroup : UIBehaviour
+    {
+        [SerializeField] bool m_AllowSwitchOff;
+        [NonSerialized] List<Toggle> m_Toggles = new List<Toggle>();
+
+        public bool allowSwitchOff
+        {
+            get { return m_AllowSwitchOff; }
+            set { m_AllowSwitchOff = value; }
+        }
+
+        List<Toggle> Toggles
+        {
+            get
+            {
+                if (m_Toggles == null)
+                {
+                    m_Toggles = new List<Toggle>();
+                }
+                m_Toggles.RemoveAll(t => t == null);
+                return m_Toggles;
+            }
+        }
+
+        public void RegisterToggle(Toggle toggle)
+        {
+            if (toggle != null && !Toggles.Contains(toggle))
+            {
+                Toggles.Add(toggle);
+            }
+        }
+
+        public void UnregisterToggle(Toggle toggle)
+        {
+            Toggles.Remove(toggle);
+        }
+
+        // Turns every other toggle of the group off.
+        public void NotifyToggleOn(Toggle toggle)
+        {
+            foreach (Toggle t in Toggles.ToArray())
+            {
+                if (t != toggle)
+                {
+                    t.isOn = false;
+                }
+            }
+        }
+
+        public bool AnyTogglesOn()
+        {
+            return Toggles.Exists(t => t.isOn);
+        }
+
+        public IEnumerable<Toggle> ActiveToggles()
+        {
+            return Toggles.FindAll(t => t.isOn);
+        }
+
+        public void SetAllTogglesOff()
+        {
+            bool old = m_AllowSwitchOff;
+            m_AllowSwitchOff = true;
+            foreach (Toggle t in Toggles.ToArray())
+            {
+                t.isOn = false;
+            }
+            m_AllowSwitchOff = old;
+        }
+    }
+
+    public class Toggle : Selectable, IPointerClickHandler
+    {
+        [Serializable]
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+
+        public ToggleEvent onValueChanged = new ToggleEvent();
+        public Graphic graphic;
+        [SerializeField] ToggleGroup m_Group;
+        [SerializeField] bool m_IsOn;
+
+        // Setting the group registers this toggle with it (and leaves the old one).
+        public ToggleGroup group
+        {
+            get { return m_Group; }
+            set
+            {
+                if (m_Group != null)
+                {
+                    m_Group.UnregisterToggle(this);
+                }
+                m_Group = value;
+                if (m_Group != null)
+                {
+                    m_Group.RegisterToggle(this);
+                }
+            }
+        }
+
+        // A change invokes onValueChanged; turning on turns the group's other toggles off. In a group that
+        // does not allow switch off, the last toggle that is on cannot be turned off.
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set { Set(value, true); }
+        }
+
+        public void SetIsOnWithoutNotify(bool value)
+        {
+            Set(value, false);
+        }
+
+        void Set(bool value, bool sendCallback)
+        {
+            if (m_IsOn == value)
+            {
+                return;
+            }
+            if (m_Group != null)
+            {
+                m_Group.RegisterToggle(this);
+                if (!value && !m_Group.allowSwitchOff && !OthersOn())
+                {
+                    return;
+                }
+            }
+            m_IsOn = value;
+            if (m_IsOn && m_Group != null)
+            {
+                m_Group.NotifyToggleOn(this);
+            }
+            if (sendCallback)
+            {
+                onValueChanged.Invoke(m_IsOn);
+            }
+        }
+
+        bool OthersOn()
+        {
+            foreach (Toggle t in m_Group.ActiveToggles())
+            {
+                if (t != this)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            if (m_Group != null)
+            {
+                m_Group.RegisterToggle(this);
+            }
+        }
+
+        protected override void OnDestroy()
+        {
+            if (m_Group != null)
+            {
+                m_Group.UnregisterToggle(this);
+            }
+            base.OnDestroy();
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (IsActive() && IsInteractable())
+            {
+                isOn = !isOn;
+            }
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        [Serializable]
+        public class SliderEvent : UnityEvent<float>
+        {
+        }
+
+        [SerializeField] float m_MinValue;
+        [SerializeField] float m_MaxValue = 1f;
+        [SerializeField] bool m_WholeNumbers;
+        [SerializeField] float m_Value;
+        public SliderEvent onValueChanged = new SliderEvent();
+
+        public float minValue
+        {
+            get { return m_MinValue; }
+            set { m_MinValue = value; Set(m_Value, true); }
+        }
+
+        public float maxValue
+        {
+            get { return m_MaxValue; }
+            set { m_MaxValue = value; Set(m_Value, true); }
+        }
+
+        public bool wholeNumbers
+        {
+            get { return m_WholeNumbers; }
+            set { m_WholeNumbers = value; Set(m_Value, true); }
+        }
+
+        // Clamped between minValue and maxValue (rounded when wholeNumbers); a change invokes onValueChanged.
+        public virtual float value
+        {
+            get { return m_Value; }
+            set { Set(value, true); }
+        }
+
+        public float normalizedValue
+        {
+            get { return m_MaxValue == m_MinValue ? 0f : (m_Value - m_MinValue) / (m_MaxValue - m_MinValue); }
+            set { this.value = m_MinValue + (m_MaxValue - m_MinValue) * Math.Max(0f, Math.Min(1f, value)); }
+        }
+
+        public virtual void SetValueWithoutNotify(float input)
+        {
+            Set(input, false);
+        }
+
+        void Set(float input, bool sendCallback)
+        {
+            float lo = Math.Min(m_MinValue, m_MaxValue), hi = Math.Max(m_MinValue, m_MaxValue);
+            float v = Math.Max(lo, Math.Min(hi, input));
+            if (m_WholeNumbers)
+            {
+                v = (float)Math.Round(v);
+            }
+            if (v == m_Value)
+            {
+                return;
+            }
+            m_Value = v;
+            if (sendCallback)
+            {
+                onValueChanged.Invoke(v);
+            }
+        }
+    }
+
+    public class Dropdown : Selectable, IPointerClickHandler
+    {
+        [Serializable]
+        public class DropdownEvent : UnityEvent<int>
+        {
+        }
+
+        [SerializeField] int m_Value;
+        public DropdownEvent onValueChanged = new DropdownEvent();
+
+        // A change invokes onValueChanged.
+        public int value
+        {
+            get { return m_Value; }
+            set { Set(value, true); }
+        }
+
+        public void SetValueWithoutNotify(int input)
+        {
+            Set(input, false);
+        }
+
+        void Set(int input, bool sendCallback)
+        {
+            if (input == m_Value)
+            {
+                return;
+            }
+            m_Value = input;
+            if (sendCallback)
+            {
+                onValueChanged.Invoke(m_Value);
+            }
+        }
+
+        // Unity would open the option list here; nothing is shown in the stand-in.
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+        }
+    }
+
+    public class Mask : UIBehaviour
+    {
+        [SerializeField] bool m_ShowMaskGraphic = true;
+
+        public bool showMaskGraphic
+        {
+            get { return m_ShowMaskGraphic; }
+            set { m_ShowMaskGraphic = value; }
+        }
+
+        public RectTransform rectTransform
+        {
+            get { return transform as RectTransform; }
+        }
+
+        // The Graphic on the same object.
+        public Graphic graphic
+        {
+            get { return GetComponent<Graphic>(); }
+        }
+
+        public virtual bool MaskEnabled()
+        {
+            return IsActive() && graphic != null;
+        }
+    }
+
+    public static class MaskUtilities
+    {
+        // Walks from start up the parents; returns the last Canvas met, stopping at the first with overrideSorting.
+        public static Transform FindRootSortOverrideCanvas(Transform start)
+        {
+            Canvas found = null;
+            for (Transform t = start; t != null; t = t.parent)
+            {
+                Canvas c = t.GetComponent<Canvas>();
+                if (c != null)
+                {
+                    found = c;
+                    if (c.overrideSorting)
+                    {
+                        break;
+                    }
+                }
+            }
+            return found != null ? found.transform : null;
+        }
+
+        // Counts the ancestors from transform.parent up to and including stopAfter that carry an enabled Mask.
+        public static int GetStencilDepth(Transform transform, Transform stopAfter)
+        {
+            int depth = 0;
+            if (transform == stopAfter)
+            {
+                return depth;
+            }
+            List<Mask> masks = new List<Mask>();
+            for (Transform t = transform.parent; t != null; t = t.parent)
+            {
+                t.GetComponents(masks);
+                foreach (Mask m in masks)
+                {
+                    if (m != null && m.MaskEnabled())
+                    {
+                        depth++;
+                        break;
+                    }
+                }
+                if (t == stopAfter)
+                {
+                    break;
+                }
+            }
+            return depth;
+        }
+    }
+
+    // Makes stencil materials. Each one is a StencilMaterial.Entry (a Material) that records the arguments it was
+    // made with; the ones not yet removed are listed in entries.
+    public static class StencilMaterial
+    {
+        public class Entry : Material
+        {
+            public Material baseMat;
+            public int stencilId;
+            public StencilOp operation;
+            public CompareFunction compareFunction;
+            public ColorWriteMask colorWriteMask;
+            public int readMask;
+            public int writeMask;
+
+            public Entry(Material baseMat) : base(baseMat)
+            {
+                this.baseMat = baseMat;
+            }
+
+            public Material customMat
+            {
+                get { return this; }
+            }
+        }
+
+        static readonly List<Entry> s_Entries = new List<Entry>();
+
+        // The materials made by Add and not yet removed, oldest first.
+        public static List<Entry> entries
+        {
+            get { return s_Entries; }
+        }
+
+        public static Material Add(Material baseMat, int stencilID, StencilOp operation, CompareFunction compareFunction,
+            ColorWriteMask colorWriteMask, int readMask, int writeMask)
+        {
+            Entry e = new Entry(baseMat)
+            {
+                stencilId = stencilID,
+                operation = operation,
+                compareFunction = compareFunction,
+                colorWriteMask = colorWriteMask,
+                readMask = readMask,
+                writeMask = writeMask
+            };
+            e.name = "Stencil Id:" + stencilID + ", Op:" + operation + ", Comp:" + compareFunction + ", WriteMask:" + writeMask
+                + ", ReadMask:" + readMask + ", ColorMask:" + colorWriteMask + " (" + (baseMat != null ? baseMat.name : "null") + ")";
+            s_Entries.Add(e);
+            return e;
+        }
+
+        public static void Remove(Material customMat)
+        {
+            if ((object)customMat != null)
+            {
+                s_Entries.RemoveAll(e => ReferenceEquals(e, customMat));
+            }
+        }
+
+        // The record of a material made by Add (and not removed), or null.
+        public static Entry GetEntry(Material customMat)
+        {
+            return s_Entries.Find(e => ReferenceEquals(e, customMat));
+        }
+
+        internal static void Clear()
+        {
+            s_Entries.Clear();
+        }
+    }
+
+    // No layout engine: a rebuild only counts, so callers can be seen to rebuild.
+    public static class LayoutRebuilder
+    {
+        public static int RebuildCount;
+        public static RectTransform LastRebuilt;
+
+        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
+        {
+            RebuildCount++;
+            LastRebuilt = layoutRoot;
+        }
+    }
+}

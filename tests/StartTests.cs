@@ -1,0 +1,30 @@
+// Jobs 1, 2 and 16: a new player, a returning player, the save file.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void NewPlayerSeesTutorialThenMainWindow()
+    {
+        using (Game g = new Game())
+        {
+            Assert.False(g.Shown("LoadingCanvas"));
+            Assert.True(g.Shown("Win_Tutorial"));
+            Assert.Equal(EGameState.None, Game.Main.GameState);
+            Assert.Equal(150, Game.Save._totalMoney);
+            Assert.Equal(1, Game.Save._bombNumber);
+            g.Begin();
+            Assert.Equal(EGameState.WaterUp, Game.Main.GameState);
+            Assert.False(g.Shown("Win_Tutorial"));
+            Assert.Equal("$150", g.Text("Win_Main/text_money"));
+            Assert.Equal("$120", g.Text("Win_Main/btn_length/text_length_next"));
+            Assert.Equal("$120", g.Text("Win_Main/btn_strength/text_str_next"));
+            Assert.Equal("$120", g.Text("Win_Main/btn_OE/text_OE_next"));
+            Assert.True(g.Shown("Win_Tutorial_Fishing"));
+            Assert.NotEmpty(GameObject.Find("FishPool").GetComponentsInChildren<GL_Fish>());
+        }
+    }
+}
