@@ -111,3 +111,55 @@ public sealed class Game : IDisposable
         Assert.DoesNotContain(Log, l => l.Contains("沒有找到") || l.Contains("未找到") || l.Contains("没有加载到资源"));
     }
 }
+
+public static class Saves
+{
+    /// <summary>Writes a save through the game's own file code, as a session that ended earlier would have.</summary>
+    public static void Write(string dir, SerializableData data)
+    {
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+        GL_FileReadWirte file = new GL_FileReadWirte();
+        file.Init("FishData");
+        file.Wirte(data);
+    }
+
+    /// <summary>A template fish of the scene's fish system, by type.</summary>
+    public static GL_Fish Template(EFishType type)
+    {
+        foreach (SFishRefreshData band in UnityEngine.Object.FindObjectOfType<GL_FishSystem>()._fishRefreshList)
+        {
+            foreach (SFishData f in band._fishList)
+            {
+                if (f._fish._fishType == type)
+                {
+                    return f._fish;
+                }
+                if (f._fish._goldenFishPrefab != null && f._fish._goldenFishPrefab._fishType == type)
+                {
+                    return f._fish._goldenFishPrefab;
+                }
+            }
+        }
+        return null;
+    }
+
+    /// <summary>A live fish of the field of that type, brought to the hook the way a fish swims into it.</summary>
+    public static GL_Fish SwimToHook(EFishType type)
+    {
+        for (int wave = 0; wave < 20; wave++)
+        {
+            foreach (GL_Fish f in UnityEngine.Object.FindObjectsOfType<GL_Fish>())
+            {
+                if (f._fishType == type && f.FishState == EFishState.Live)
+                {
+                    f.RebirthFish(Game.Main.FishhookPosition, 0);
+                    Player.Frame();
+                    return f;
+                }
+            }
+            // None of that kind swims in this field yet: the fish system spawns another wave.
+            UnityEngine.Object.FindObjectOfType<GL_FishSystem>().AllRefresh(Game.Data._fishingRodLengthReal);
+        }
+        throw new InvalidOperationException("no live fish of type " + type);
+    }
+}

@@ -27,4 +27,59 @@ public class StartTests
             Assert.NotEmpty(GameObject.Find("FishPool").GetComponentsInChildren<GL_Fish>());
         }
     }
+
+    [Fact]
+    public void ProgressIsSavedAndReadBackOnTheNextStart()
+    {
+        string dir;
+        using (Game g = new Game().Begin())
+        {
+            Assert.True(g.Click("Win_Main/btn_length"));
+            Assert.Equal(30, Game.Save._totalMoney);
+            dir = g.SaveDir;
+        }
+        Assert.True(File.Exists(Path.Combine(dir, "FishData")));
+        using (Game g = new Game(dir))
+        {
+            Assert.False(g.Shown("Win_Tutorial"));
+            Assert.Equal(EGameState.WaterUp, Game.Main.GameState);
+            Assert.Equal(30, Game.Save._totalMoney);
+            Assert.Equal(4, Game.Save._fishingRodLength);
+            Assert.Equal("40M", g.Text("Win_Main/btn_length/text_length_cur"));
+        }
+    }
+
+    [Fact]
+    public void PlayerAwayTenMinutesCollectsOfflineEarnings()
+    {
+        string dir = Directory.CreateTempSubdirectory("fishing-test").FullName;
+        SerializableData away = new SerializableData();
+        away.Init();
+        away._recordMinute = new GL_Time().RecordMinute() - 10.5;
+        Saves.Write(dir, away);
+        using (Game g = new Game(dir))
+        {
+            Assert.True(g.Shown("Win_OfflineEarnings"));
+            Assert.Equal(EGameState.OfflineEarnings, Game.Main.GameState);
+            Assert.Equal("+$30", g.Text("Win_OfflineEarnings/t_earning"));
+            Assert.True(g.Click("Win_OfflineEarnings/btn_collect1"));
+            Assert.Equal(180, Game.Save._totalMoney);
+            Assert.Equal(EGameState.WaterUp, Game.Main.GameState);
+            Assert.False(g.Shown("Win_OfflineEarnings"));
+        }
+    }
+
+    [Fact]
+    public void OfflineEarningsAreCappedAtFourTimesTheDearestUpgrade()
+    {
+        string dir = Directory.CreateTempSubdirectory("fishing-test").FullName;
+        SerializableData away = new SerializableData();
+        away.Init();
+        away._recordMinute = new GL_Time().RecordMinute() - 1000;
+        Saves.Write(dir, away);
+        using (Game g = new Game(dir))
+        {
+            Assert.Equal(480, Game.Data._theOfflineEarnings);
+        }
+    }
 }
