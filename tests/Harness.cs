@@ -89,6 +89,13 @@ public sealed class Game : IDisposable
         Wait(4f);
     }
 
+    /// <summary>Taps the water to cast and waits until the hook is down and fishing.</summary>
+    public void Cast()
+    {
+        Device.Tap(540, 960);
+        WaitFor(EFishingState.Fishing);
+    }
+
     /// <summary>Runs frames until the fisherman reaches the state (at most 20 s).</summary>
     public void WaitFor(EFishingState state)
     {
@@ -121,6 +128,17 @@ public static class Saves
         GL_FileReadWirte file = new GL_FileReadWirte();
         file.Init("FishData");
         file.Wirte(data);
+    }
+
+    /// <summary>A save folder of a new player's progress, last played that many minutes ago.</summary>
+    public static string AwayFor(double minutes)
+    {
+        string dir = Directory.CreateTempSubdirectory("fishing-test").FullName;
+        SerializableData away = new SerializableData();
+        away.Init();
+        away._recordMinute = new GL_Time().RecordMinute() - minutes;
+        Write(dir, away);
+        return dir;
     }
 
     /// <summary>A template fish of the scene's fish system, by type.</summary>

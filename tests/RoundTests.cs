@@ -51,8 +51,7 @@ public class RoundTests
         {
             Game.Save._fishhookMaxValue = 1;
             Game.Data._isSubscription = true;
-            Device.Tap(540, 960);
-            g.WaitFor(EFishingState.Fishing);
+            g.Cast();
             GL_Fish fish = Saves.SwimToHook(EFishType.Normal);
             Assert.Equal(EFishingState.FishhookRising, Game.Main._fisherman.FishingState);
             g.FishRound();
@@ -67,8 +66,7 @@ public class RoundTests
         using (Game g = new Game().Begin())
         {
             Game.Save._bombNumber = 0;
-            Device.Tap(540, 960);
-            g.WaitFor(EFishingState.Fishing);
+            g.Cast();
             GL_Fish bad = Saves.SwimToHook(EFishType.Bad);
             Assert.True(g.Shown("Win_BombTip"));
             Assert.Equal(0f, Time.timeScale);
@@ -93,8 +91,7 @@ public class RoundTests
         {
             Game.Save._badFishBiteHookNum = 1;
             Game.Save._fishhookMaxValue = 5;
-            Device.Tap(540, 960);
-            g.WaitFor(EFishingState.Fishing);
+            g.Cast();
             GL_Fish good = Saves.SwimToHook(EFishType.Normal);
             Game.Main.GoldenFishSucceed();
             GL_Fish golden = Saves.SwimToHook(EFishType.Golden);
@@ -136,8 +133,7 @@ public class RoundTests
         {
             // Subscribers spend the cast's bomb but keep their stored count.
             Game.Data._isSubscription = true;
-            Device.Tap(540, 960);
-            g.WaitFor(EFishingState.Fishing);
+            g.Cast();
             Assert.Equal(3, Game.Main.GameBombNumber);
             Assert.True(g.Click("Win_Game/btn_tor"));
             Assert.Equal(1, Game.Save._bombNumber);

@@ -52,12 +52,7 @@ public class StartTests
     [Fact]
     public void PlayerAwayTenMinutesCollectsOfflineEarnings()
     {
-        string dir = Directory.CreateTempSubdirectory("fishing-test").FullName;
-        SerializableData away = new SerializableData();
-        away.Init();
-        away._recordMinute = new GL_Time().RecordMinute() - 10.5;
-        Saves.Write(dir, away);
-        using (Game g = new Game(dir))
+        using (Game g = new Game(Saves.AwayFor(10.5)))
         {
             Assert.True(g.Shown("Win_OfflineEarnings"));
             Assert.Equal(EGameState.OfflineEarnings, Game.Main.GameState);
@@ -72,12 +67,7 @@ public class StartTests
     [Fact]
     public void OfflineEarningsAreCappedAtFourTimesTheDearestUpgrade()
     {
-        string dir = Directory.CreateTempSubdirectory("fishing-test").FullName;
-        SerializableData away = new SerializableData();
-        away.Init();
-        away._recordMinute = new GL_Time().RecordMinute() - 1000;
-        Saves.Write(dir, away);
-        using (Game g = new Game(dir))
+        using (Game g = new Game(Saves.AwayFor(1000)))
         {
             Assert.Equal(480, Game.Data._theOfflineEarnings);
         }

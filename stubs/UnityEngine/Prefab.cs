@@ -1,5 +1,5 @@
 // Stand-in for Unity's assets: Resources.Load (prefabs from the plain JSON files under Resources/, text
-// assets from .json/.txt files), TextAsset, and Instantiate's copy of a whole hierarchy.
+// assets from .json/.txt files, fonts from .ttf placeholders), TextAsset, and Instantiate's copy of a whole hierarchy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -55,6 +55,10 @@ namespace UnityEngine
                 else if (File.Exists(file + ".txt"))
                 {
                     asset = new TextAsset(File.ReadAllText(file + ".txt"));
+                }
+                else if (File.Exists(file + ".ttf"))
+                {
+                    asset = new Font();
                 }
                 if (asset != null)
                 {
