@@ -336,7 +336,7 @@ public class GL_CoreData : Mono_Singleton<GL_CoreData>
                 int maxMoney = Mathf.Max(_fishhookMaxValue_NeedGold, _fishingRodLength_NeedGold, _offlineEarnings_NeedGold);
 
                 // Caps the payout at 4 times the dearest next upgrade.
-                if (_theOfflineEarnings / 4 > maxMoney)
+                if (_theOfflineEarnings / 4f > maxMoney)
                 {
                     _theOfflineEarnings = maxMoney * 4;
                 }

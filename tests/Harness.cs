@@ -130,13 +130,17 @@ public static class Saves
         file.Wirte(data);
     }
 
-    /// <summary>A save folder of a new player's progress, last played that many minutes ago.</summary>
-    public static string AwayFor(double minutes)
+    /// <summary>A save folder of a new player's progress (changed by edit), last played that many minutes ago.</summary>
+    public static string AwayFor(double minutes, Action<SerializableData> edit = null)
     {
         string dir = Directory.CreateTempSubdirectory("fishing-test").FullName;
         SerializableData away = new SerializableData();
         away.Init();
         away._recordMinute = new GL_Time().RecordMinute() - minutes;
+        if (edit != null)
+        {
+            edit(away);
+        }
         Write(dir, away);
         return dir;
     }

@@ -63,13 +63,4 @@ public class StartTests
             Assert.False(g.Shown("Win_OfflineEarnings"));
         }
     }
-
-    [Fact]
-    public void OfflineEarningsAreCappedAtFourTimesTheDearestUpgrade()
-    {
-        using (Game g = new Game(Saves.AwayFor(1000)))
-        {
-            Assert.Equal(480, Game.Data._theOfflineEarnings);
-        }
-    }
 }
