@@ -56,7 +56,6 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public class LineRenderer : Renderer
@@ -79,9 +78,6 @@ namespace UnityEngine
             if (index >= positions.Count) positionCount = index + 1;
             positions[index] = position;
         }
-
-        public Vector3 GetPosition(int index) =>
-            index >= 0 && index < positions.Count ? positions[index] : Vector3.zero;
     }
 
     // Records the state last asked for; no animation runs.
@@ -120,18 +116,9 @@ namespace UnityEngine
             _pixels = new Color[Math.Max(0, width) * Math.Max(0, height)];
         }
 
-        public int width => _width;
-        public int height => _height;
-
         public void SetPixel(int x, int y, Color color)
         {
             if (x >= 0 && x < _width && y >= 0 && y < _height) _pixels[y * _width + x] = color;
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            if (x >= 0 && x < _width && y >= 0 && y < _height) return _pixels[y * _width + x];
-            return Color.clear;
         }
 
         public void Apply() { }
@@ -141,17 +128,13 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         private int _samples;
-        private int _channels;
         private int _frequency;
 
-        public int samples => _samples;
-        public int channels => _channels;
-        public int frequency => _frequency;
         public float length => _frequency > 0 ? _samples / (float)_frequency : 0f;
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            AudioClip clip = new AudioClip { _samples = lengthSamples, _channels = channels, _frequency = frequency };
+            AudioClip clip = new AudioClip { _samples = lengthSamples, _frequency = frequency };
             clip.name = name;
             return clip;
         }
@@ -163,14 +146,12 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
 
         [NonSerialized] private bool _playing;
 
         public bool isPlaying => _playing;
 
         public void Play() { _playing = true; }
-        public void Stop() { _playing = false; }
     }
 
     public class Font : Object

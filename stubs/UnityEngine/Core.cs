@@ -101,11 +101,6 @@ namespace UnityEngine
             return (T)Cloner.Clone(original, parent);
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null);
-        }
-
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (Component c in Engine.LiveComponents())
@@ -150,14 +145,6 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
-        }
-
         internal GameObject(string name, bool ui, bool asset)
         {
             this.name = name;
@@ -174,11 +161,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return m_Transform; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -214,11 +196,6 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             m_Active = value;
             Engine.ActivityChanged(this, was);
-        }
-
-        public bool CompareTag(string value)
-        {
-            return tag == value;
         }
 
         public T AddComponent<T>() where T : Component
@@ -284,12 +261,6 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            T[] all = GetComponentsInChildren<T>();
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             List<T> list = new List<T>();
@@ -307,11 +278,6 @@ namespace UnityEngine
                 }
             }
             return list.ToArray();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null);
         }
 
         public void SendMessage(string methodName, object value)
@@ -363,30 +329,9 @@ namespace UnityEngine
             set { m_GameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
-        }
-
-        public bool CompareTag(string value)
-        {
-            return m_GameObject.tag == value;
-        }
-
         public T GetComponent<T>()
         {
             return m_GameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_GameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_GameObject.GetComponents<T>();
         }
 
         public void GetComponents<T>(List<T> results)
@@ -394,19 +339,9 @@ namespace UnityEngine
             m_GameObject.GetComponents(results);
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return m_GameObject.GetComponentInChildren<T>();
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            m_GameObject.SendMessage(methodName, value);
         }
     }
 
@@ -448,14 +383,6 @@ namespace UnityEngine
             Engine.StopCoroutines(this, methodName);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.m_Done = true;
-            }
-        }
-
         public void StopAllCoroutines()
         {
             Engine.StopCoroutines(this, null);
@@ -467,7 +394,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform m_Parent;
         [NonSerialized] internal List<Transform> m_Children = new List<Transform>();
@@ -514,11 +441,6 @@ namespace UnityEngine
         public int GetSiblingIndex()
         {
             return m_Parent == null ? Engine.RootIndex(this) : m_Parent.m_Children.IndexOf(this);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return m_Children.ToArray().GetEnumerator();
         }
 
         internal IEnumerable<Transform> Walk()
@@ -629,12 +551,6 @@ namespace UnityEngine
             get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return m_LocalEuler; }
-            set { m_LocalEuler = value; }
-        }
-
         public Vector3 eulerAngles
         {
             get { return m_Parent == null ? m_LocalEuler : m_Parent.eulerAngles + m_LocalEuler; }
@@ -686,11 +602,6 @@ namespace UnityEngine
         {
             get { return new Vector2(m_LocalPosition.x, m_LocalPosition.y); }
             set { m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z); }
-        }
-
-        public Rect rect
-        {
-            get { return new Rect(-m_SizeDelta.x / 2f, -m_SizeDelta.y / 2f, m_SizeDelta.x, m_SizeDelta.y); }
         }
     }
 }

@@ -62,28 +62,8 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        readonly EventSystem m_EventSystem;
-
         public BaseEventData(EventSystem eventSystem)
         {
-            m_EventSystem = eventSystem;
-        }
-
-        public EventSystem eventSystem
-        {
-            get { return m_EventSystem; }
-        }
-
-        public bool used { get; private set; }
-
-        public void Use()
-        {
-            used = true;
-        }
-
-        public void Reset()
-        {
-            used = false;
         }
     }
 
@@ -108,23 +88,8 @@ namespace UnityEngine.EventSystems
     {
         public GameObject gameObject;
         public int index;
-        public float distance;
         public int sortingOrder;
         public Vector2 screenPosition;
-
-        public bool isValid
-        {
-            get { return gameObject != null; }
-        }
-
-        public void Clear()
-        {
-            gameObject = null;
-            index = 0;
-            distance = 0f;
-            sortingOrder = 0;
-            screenPosition = Vector2.zero;
-        }
 
         public override string ToString()
         {
@@ -329,11 +294,6 @@ namespace UnityEngine.EventSystems
                 }
             }
             return a.Count.CompareTo(b.Count);
-        }
-
-        public bool IsPointerOverGameObject()
-        {
-            return IsPointerOverGameObject(-1);
         }
 
         // Whether a raycast at the current pointer position (Input.mousePosition) hits any UI.

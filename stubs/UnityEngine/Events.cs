@@ -34,19 +34,9 @@ namespace UnityEngine.Events
             }
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            Listeners.Remove(call);
-        }
-
         public void RemoveAllListeners()
         {
             Listeners.Clear();
-        }
-
-        public int GetListenerCount()
-        {
-            return Listeners.Count;
         }
 
         // A listener may add or remove listeners while running; this call still runs the ones present when it began.
@@ -82,21 +72,6 @@ namespace UnityEngine.Events
             {
                 Listeners.Add(call);
             }
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            Listeners.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            Listeners.Clear();
-        }
-
-        public int GetListenerCount()
-        {
-            return Listeners.Count;
         }
 
         public void Invoke(T0 arg0)

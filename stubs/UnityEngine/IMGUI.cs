@@ -32,7 +32,6 @@ namespace UnityEngine
         public EventType type { get; set; }
         public KeyCode keyCode { get; set; }
         public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
-        public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseDrag || type == EventType.MouseMove; } }
     }
 
     public static class GUI
@@ -92,7 +91,6 @@ namespace UnityEngine
             return text;
         }
 
-        public static void Label(Rect position, string text) { Add("label", position, text); }
         public static void Label(Rect position, string text, GUIStyle style) { Add("label", position, text); }
 
         public static void DrawTexture(Rect position, Texture2D image)

@@ -37,18 +37,15 @@ namespace UnityEngine
         }
 
         static readonly Queue<Slot> queue = new Queue<Slot>();
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         static readonly List<KeyCode> downs = new List<KeyCode>(), ups = new List<KeyCode>();
-        static bool mouseHeld, mouseDownEdge, mouseUpEdge;
+        static bool mouseDownEdge, mouseUpEdge;
         static Vector3 mouse;
         static readonly List<Touch> touches = new List<Touch>();
 
         public static bool GetKeyDown(KeyCode key) { return downs.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return ups.Contains(key); }
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDownEdge; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUpEdge; }
-        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static Vector3 mousePosition { get { return mouse; } }
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index)
@@ -87,15 +84,15 @@ namespace UnityEngine
         {
             if (queue.Count == 0) return;
             Slot s = queue.Dequeue();
-            if (s.keyDown != KeyCode.None) { downs.Add(s.keyDown); held.Add(s.keyDown); }
-            if (s.keyUp != KeyCode.None) { ups.Add(s.keyUp); held.Remove(s.keyUp); }
+            if (s.keyDown != KeyCode.None) { downs.Add(s.keyDown); }
+            if (s.keyUp != KeyCode.None) { ups.Add(s.keyUp); }
             if (s.hasTouch)
             {
                 touches.Add(s.touch);
                 if (s.movesMouse) mouse = new Vector3(s.touch.position.x, s.touch.position.y, 0f);
             }
-            if (s.mouseDown) { mouseDownEdge = true; mouseHeld = true; }
-            if (s.mouseUp) { mouseUpEdge = true; mouseHeld = false; }
+            if (s.mouseDown) { mouseDownEdge = true; }
+            if (s.mouseUp) { mouseUpEdge = true; }
         }
 
         internal static void EndFrame()
@@ -110,9 +107,7 @@ namespace UnityEngine
         internal static void ResetState()
         {
             queue.Clear();
-            held.Clear();
             EndFrame();
-            mouseHeld = false;
             mouse = new Vector3(0f, 0f, 0f);
             Device.ResetState();
         }

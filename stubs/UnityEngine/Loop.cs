@@ -14,7 +14,6 @@ namespace UnityEngine
         static float s_TimeScale = 1f;
 
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get { return FrameTime; } }
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
 

@@ -15,37 +15,9 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
         public static Vector2 zero => new Vector2(0f, 0f);
-        public static Vector2 one => new Vector2(1f, 1f);
-        public static Vector2 up => new Vector2(0f, 1f);
-        public static Vector2 down => new Vector2(0f, -1f);
-        public static Vector2 left => new Vector2(-1f, 0f);
-        public static Vector2 right => new Vector2(1f, 0f);
-
-        [JsonIgnore] public float sqrMagnitude => x * x + y * y;
-        [JsonIgnore] public float magnitude => (float)Math.Sqrt(x * x + y * y);
-        [JsonIgnore]
-        public Vector2 normalized
-        {
-            get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
-        }
-
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-        }
-
-        public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-        public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-        // Like Unity: equal when the difference is tiny.
-        public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1e-10f;
-        public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 
         // The two conversions both live here so they are never ambiguous.
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
@@ -75,15 +47,8 @@ namespace UnityEngine
         public static Vector3 left => new Vector3(-1f, 0f, 0f);
         public static Vector3 right => new Vector3(1f, 0f, 0f);
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
-        public static Vector3 back => new Vector3(0f, 0f, -1f);
 
-        [JsonIgnore] public float sqrMagnitude => x * x + y * y + z * z;
         [JsonIgnore] public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-        [JsonIgnore]
-        public Vector3 normalized
-        {
-            get { float m = magnitude; return m > 1e-5f ? this / m : zero; }
-        }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
@@ -98,13 +63,7 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-        // Like Unity: equal when the difference is tiny.
-        public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
-        public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 
         public bool Equals(Vector3 other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z);
         public override bool Equals(object other) => other is Vector3 v && Equals(v);
@@ -128,7 +87,6 @@ namespace UnityEngine
         }
 
         public static Quaternion Euler(Vector3 euler) => new Quaternion { eulerAngles = euler };
-        public static Quaternion Euler(float x, float y, float z) => Euler(new Vector3(x, y, z));
 
         private static float Wrap(float a)
         {
@@ -136,16 +94,6 @@ namespace UnityEngine
             if (a < 0f) a += 360f;
             return a >= 360f ? 0f : a;
         }
-
-        private static bool SameAngle(float a, float b)
-        {
-            float d = Math.Abs(a - b) % 360f;
-            return Math.Min(d, 360f - d) < 1e-3f;
-        }
-
-        public static bool operator ==(Quaternion a, Quaternion b) =>
-            SameAngle(a.m_Euler.x, b.m_Euler.x) && SameAngle(a.m_Euler.y, b.m_Euler.y) && SameAngle(a.m_Euler.z, b.m_Euler.z);
-        public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 
         public bool Equals(Quaternion other) => m_Euler.Equals(other.m_Euler);
         public override bool Equals(object other) => other is Quaternion q && Equals(q);
@@ -167,14 +115,8 @@ namespace UnityEngine
         public static Color black => new Color(0f, 0f, 0f, 1f);
         public static Color white => new Color(1f, 1f, 1f, 1f);
         public static Color red => new Color(1f, 0f, 0f, 1f);
-        public static Color green => new Color(0f, 1f, 0f, 1f);
-        public static Color blue => new Color(0f, 0f, 1f, 1f);
         public static Color yellow => new Color(1f, 0.92156863f, 0.015686275f, 1f);
-        public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
-        public static Color clear => new Color(0f, 0f, 0f, 0f);
 
-        public static Color operator *(Color c, float d) => new Color(c.r * d, c.g * d, c.b * d, c.a * d);
-        public static Color operator *(float d, Color c) => c * d;
         public static Color operator /(Color c, float d) => new Color(c.r / d, c.g / d, c.b / d, c.a / d);
         // Like Unity: equal when the difference is tiny.
         public static bool operator ==(Color x, Color y)
@@ -208,13 +150,7 @@ namespace UnityEngine
         [JsonIgnore] public float yMin => y;
         [JsonIgnore] public float xMax => x + width;
         [JsonIgnore] public float yMax => y + height;
-        [JsonIgnore] public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
 
-        // Min edges inside, max edges outside, as in Unity.
-        public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
-
-        public static bool operator ==(Rect a, Rect b) => a.Equals(b);
-        public static bool operator !=(Rect a, Rect b) => !a.Equals(b);
         public bool Equals(Rect o) => x.Equals(o.x) && y.Equals(o.y) && width.Equals(o.width) && height.Equals(o.height);
         public override bool Equals(object other) => other is Rect r && Equals(r);
         public override int GetHashCode() => HashCode.Combine(x, y, width, height);
@@ -230,62 +166,31 @@ namespace UnityEngine
         public int top;
         public int bottom;
 
-        public RectOffset() { }
         public RectOffset(int left, int right, int top, int bottom)
         {
             this.left = left; this.right = right; this.top = top; this.bottom = bottom;
         }
-
-        public int horizontal => left + right;
-        public int vertical => top + bottom;
     }
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-        public const float Epsilon = float.Epsilon;
-        public const float Infinity = float.PositiveInfinity;
-        public const float Deg2Rad = PI / 180f;
-        public const float Rad2Deg = 180f / PI;
-
         public static float Clamp(float value, float min, float max) => value < min ? min : (value > max ? max : value);
         public static int Clamp(int value, int min, int max) => value < min ? min : (value > max ? max : value);
         public static float Clamp01(float value) => Clamp(value, 0f, 1f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-        // Where value lies between a and b, clamped to [0, 1]; 0 when a == b.
-        public static float InverseLerp(float a, float b, float value) => a != b ? Clamp01((value - a) / (b - a)) : 0f;
 
         public static float Abs(float f) => Math.Abs(f);
-        public static int Abs(int value) => Math.Abs(value);
         // 1 for zero and positive numbers, -1 for negative ones, as in Unity.
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
 
         public static float Min(float a, float b) => a < b ? a : b;
-        public static int Min(int a, int b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
-        public static int Max(int a, int b) => a > b ? a : b;
-
-        public static float Min(params float[] values)
-        {
-            if (values.Length == 0) return 0f;
-            float m = values[0];
-            foreach (float v in values) if (v < m) m = v;
-            return m;
-        }
 
         public static int Min(params int[] values)
         {
             if (values.Length == 0) return 0;
             int m = values[0];
             foreach (int v in values) if (v < m) m = v;
-            return m;
-        }
-
-        public static float Max(params float[] values)
-        {
-            if (values.Length == 0) return 0f;
-            float m = values[0];
-            foreach (float v in values) if (v > m) m = v;
             return m;
         }
 
@@ -299,17 +204,6 @@ namespace UnityEngine
 
         public static float Exp(float power) => (float)Math.Exp(power);
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-        public static float Sqrt(float f) => (float)Math.Sqrt(f);
-        public static float Floor(float f) => (float)Math.Floor(f);
-        public static float Ceil(float f) => (float)Math.Ceiling(f);
-        public static float Round(float f) => (float)Math.Round(f);
-        // Halves round to the even number, as Unity does (it uses Math.Round).
-        public static int RoundToInt(float f) => (int)Math.Round(f);
-        public static int FloorToInt(float f) => (int)Math.Floor(f);
-        public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-
-        public static bool Approximately(float a, float b) =>
-            Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
     }
 
     // Deterministic: the same seed at start and after ResetState, so runs repeat.
@@ -317,8 +211,6 @@ namespace UnityEngine
     {
         private const int FixedSeed = 12345;
         private static System.Random _rng = new System.Random(FixedSeed);
-
-        public static void InitState(int seed) { _rng = new System.Random(seed); }
 
         internal static void ResetState() { _rng = new System.Random(FixedSeed); }
 
@@ -364,20 +256,6 @@ namespace UnityEngine
                 if (value != null)
                     foreach (Keyframe k in value) Insert(k);
             }
-        }
-
-        public int length => m_Keys.Count;
-
-        public Keyframe this[int index] => m_Keys[index];
-
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
-
-        // Returns the key's index, or -1 when a key already sits at that time (as in Unity).
-        public int AddKey(Keyframe key)
-        {
-            foreach (Keyframe k in m_Keys)
-                if (k.time == key.time) return -1;
-            return Insert(key);
         }
 
         private int Insert(Keyframe key)

@@ -12,7 +12,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public abstract class PropertyAttribute : Attribute
     {
-        public int order { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
@@ -57,7 +56,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Write(ToText(message), "", LogType.Log);
-        public static void LogWarning(object message) => Write(ToText(message), "", LogType.Warning);
         public static void LogError(object message) => Write(ToText(message), "", LogType.Error);
 
         public static void LogFormat(string format, params object[] args) =>
@@ -178,8 +176,6 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        public int value;
-
         // Only Unity's built-in layers the game names.
         public static int NameToLayer(string layerName)
         {
@@ -196,9 +192,6 @@ namespace UnityEngine
     public static class JsonUtility
     {
         public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json);
-        public static string ToJson(object obj) => JsonConvert.SerializeObject(obj);
-        public static string ToJson(object obj, bool prettyPrint) =>
-            JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None);
     }
 }
 

@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
-        public bool isTrigger;
     }
 
     public class BoxCollider2D : Collider2D

@@ -39,7 +39,6 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; private set; }
         public bool availableToPurchase { get; internal set; }
         public string receipt { get; internal set; }
-        public bool hasReceipt { get { return !string.IsNullOrEmpty(receipt); } }
     }
 
     public class ProductCollection
@@ -47,8 +46,6 @@ namespace UnityEngine.Purchasing
         readonly Product[] products;
 
         internal ProductCollection(Product[] products) { this.products = products; }
-
-        public Product[] all { get { return products; } }
 
         public Product WithID(string id)
         {
@@ -189,31 +186,18 @@ namespace UnityEngine.Purchasing.Security
     public interface IPurchaseReceipt
     {
         string productID { get; }
-        string transactionID { get; }
-        DateTime purchaseDate { get; }
     }
 
     public enum GooglePurchaseState { Purchased, Cancelled, Refunded }
 
     public class GooglePlayReceipt : IPurchaseReceipt
     {
-        public GooglePlayReceipt(string productID, string transactionID, DateTime purchaseDate, GooglePurchaseState purchaseState)
-        {
-            this.productID = productID;
-            this.transactionID = transactionID;
-            this.purchaseDate = purchaseDate;
-            this.purchaseState = purchaseState;
-        }
-
         public string productID { get; private set; }
-        public string transactionID { get; private set; }
-        public DateTime purchaseDate { get; private set; }
         public GooglePurchaseState purchaseState { get; private set; }
     }
 
     public class IAPSecurityException : Exception
     {
-        public IAPSecurityException() { }
         public IAPSecurityException(string message) : base(message) { }
     }
 

@@ -24,7 +24,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] Color m_Color = Color.white;
         [SerializeField] bool m_RaycastTarget = true;
-        [SerializeField] Material m_Material;
 
         public virtual Color color
         {
@@ -36,18 +35,6 @@ namespace UnityEngine.UI
         {
             get { return m_RaycastTarget; }
             set { m_RaycastTarget = value; }
-        }
-
-        // The material set on this graphic (null when none was set).
-        public virtual Material material
-        {
-            get { return m_Material; }
-            set { m_Material = value; }
-        }
-
-        public virtual Material materialForRendering
-        {
-            get { return material; }
         }
 
         public RectTransform rectTransform
@@ -71,18 +58,6 @@ namespace UnityEngine.UI
                 return null;
             }
         }
-
-        public virtual void SetAllDirty()
-        {
-        }
-
-        public virtual void SetMaterialDirty()
-        {
-        }
-
-        public virtual void SetVerticesDirty()
-        {
-        }
     }
 
     public abstract class MaskableGraphic : Graphic
@@ -95,16 +70,6 @@ namespace UnityEngine.UI
         public virtual Material GetModifiedMaterial(Material baseMaterial)
         {
             return baseMaterial;
-        }
-
-        public override Material materialForRendering
-        {
-            get { return GetModifiedMaterial(material); }
-        }
-
-        public virtual void RecalculateMasking()
-        {
-            m_ShouldRecalculateStencil = true;
         }
 
         protected override void OnEnable()
@@ -124,13 +89,9 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-
         [SerializeField] Sprite m_Sprite;
         [NonSerialized] Sprite m_OverrideSprite;
         [SerializeField] float m_FillAmount = 1f;
-        public Type type = Type.Simple;
-        public bool preserveAspect;
 
         public Sprite sprite
         {
@@ -169,9 +130,6 @@ namespace UnityEngine.UI
         [SerializeField] string m_Text = string.Empty;
         [SerializeField] Font m_Font;
         [SerializeField] int m_FontSize = 14;
-        public TextAnchor alignment = TextAnchor.UpperLeft;
-        public bool supportRichText = true;
-        public float lineSpacing = 1f;
 
         public virtual string text
         {
@@ -281,7 +239,6 @@ namespace UnityEngine.UI
         [SerializeField] Transition m_Transition = Transition.ColorTint;
         [SerializeField] ColorBlock m_Colors = ColorBlock.defaultColorBlock;
         [SerializeField] Navigation m_Navigation = Navigation.defaultNavigation;
-        [SerializeField] Graphic m_TargetGraphic;
 
         public bool interactable
         {
@@ -305,18 +262,6 @@ namespace UnityEngine.UI
         {
             get { return m_Navigation; }
             set { m_Navigation = value; }
-        }
-
-        public Graphic targetGraphic
-        {
-            get { return m_TargetGraphic; }
-            set { m_TargetGraphic = value; }
-        }
-
-        public Image image
-        {
-            get { return m_TargetGraphic as Image; }
-            set { m_TargetGraphic = value; }
         }
 
         public virtual bool IsInteractable()
@@ -409,25 +354,9 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool AnyTogglesOn()
-        {
-            return Toggles.Exists(t => t.isOn);
-        }
-
         public IEnumerable<Toggle> ActiveToggles()
         {
             return Toggles.FindAll(t => t.isOn);
-        }
-
-        public void SetAllTogglesOff()
-        {
-            bool old = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (Toggle t in Toggles.ToArray())
-            {
-                t.isOn = false;
-            }
-            m_AllowSwitchOff = old;
         }
     }
 
@@ -439,7 +368,6 @@ namespace UnityEngine.UI
         }
 
         public ToggleEvent onValueChanged = new ToggleEvent();
-        public Graphic graphic;
         [SerializeField] ToggleGroup m_Group;
         [SerializeField] bool m_IsOn;
 
@@ -467,11 +395,6 @@ namespace UnityEngine.UI
         {
             get { return m_IsOn; }
             set { Set(value, true); }
-        }
-
-        public void SetIsOnWithoutNotify(bool value)
-        {
-            Set(value, false);
         }
 
         void Set(bool value, bool sendCallback)
@@ -545,46 +468,17 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField] float m_MinValue;
+        [SerializeField] float m_MinValue = 0f;
         [SerializeField] float m_MaxValue = 1f;
-        [SerializeField] bool m_WholeNumbers;
+        [SerializeField] bool m_WholeNumbers = false;
         [SerializeField] float m_Value;
         public SliderEvent onValueChanged = new SliderEvent();
 
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; Set(m_Value, true); }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set { m_MaxValue = value; Set(m_Value, true); }
-        }
-
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set { m_WholeNumbers = value; Set(m_Value, true); }
-        }
-
-        // Clamped between minValue and maxValue (rounded when wholeNumbers); a change invokes onValueChanged.
+        // Clamped between m_MinValue and m_MaxValue (rounded when m_WholeNumbers); a change invokes onValueChanged.
         public virtual float value
         {
             get { return m_Value; }
             set { Set(value, true); }
-        }
-
-        public float normalizedValue
-        {
-            get { return m_MaxValue == m_MinValue ? 0f : (m_Value - m_MinValue) / (m_MaxValue - m_MinValue); }
-            set { this.value = m_MinValue + (m_MaxValue - m_MinValue) * Math.Max(0f, Math.Min(1f, value)); }
-        }
-
-        public virtual void SetValueWithoutNotify(float input)
-        {
-            Set(input, false);
         }
 
         void Set(float input, bool sendCallback)
@@ -624,11 +518,6 @@ namespace UnityEngine.UI
             set { Set(value, true); }
         }
 
-        public void SetValueWithoutNotify(int input)
-        {
-            Set(input, false);
-        }
-
         void Set(int input, bool sendCallback)
         {
             if (input == m_Value)
@@ -650,19 +539,6 @@ namespace UnityEngine.UI
 
     public class Mask : UIBehaviour
     {
-        [SerializeField] bool m_ShowMaskGraphic = true;
-
-        public bool showMaskGraphic
-        {
-            get { return m_ShowMaskGraphic; }
-            set { m_ShowMaskGraphic = value; }
-        }
-
-        public RectTransform rectTransform
-        {
-            get { return transform as RectTransform; }
-        }
-
         // The Graphic on the same object.
         public Graphic graphic
         {
@@ -726,7 +602,7 @@ namespace UnityEngine.UI
     }
 
     // Makes stencil materials. Each one is a StencilMaterial.Entry (a Material) that records the arguments it was
-    // made with; the ones not yet removed are listed in entries.
+    // made with; GetEntry finds the ones not yet removed.
     public static class StencilMaterial
     {
         public class Entry : Material
@@ -743,20 +619,9 @@ namespace UnityEngine.UI
             {
                 this.baseMat = baseMat;
             }
-
-            public Material customMat
-            {
-                get { return this; }
-            }
         }
 
         static readonly List<Entry> s_Entries = new List<Entry>();
-
-        // The materials made by Add and not yet removed, oldest first.
-        public static List<Entry> entries
-        {
-            get { return s_Entries; }
-        }
 
         public static Material Add(Material baseMat, int stencilID, StencilOp operation, CompareFunction compareFunction,
             ColorWriteMask colorWriteMask, int readMask, int writeMask)
