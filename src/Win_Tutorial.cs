@@ -2,34 +2,12 @@ using UnityEngine;
 using UI;
 
 /// <summary>
-/// 新手引导 (国内版首次游戏时打开)
+/// 新手引导 (国内版首次游戏时打开)：与钓鱼引导相同，按钮关闭它
 /// </summary>
-public class Win_Tutorial : Window_Base_UGUI
+public class Win_Tutorial : Win_Tutorial_Fishing
 {
 
     public Win_Tutorial() { }
-    
-    public override void Refresh()
-    {
-        
-    }
-
-    public override void update()
-    {
-    }
-
-    protected override void InitUI()
-    {
-        rigistButtons("btn_close");
-    }
-
-    public override void OnClickButton(GameObject go)
-    {
-        if (go == getUIGameObject<UnityEngine.UI.Button>("btn_close"))
-        {
-            UGUIManager.Instance.CloseUI(this);
-        }
-    }
 
     /// <summary>
     /// Closing enters WaterUp, as Win_BuyVIP's close does; already in WaterUp this changes nothing.

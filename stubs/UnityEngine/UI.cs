@@ -394,10 +394,10 @@ namespace UnityEngine.UI
         public bool isOn
         {
             get { return m_IsOn; }
-            set { Set(value, true); }
+            set { SetOn(value); }
         }
 
-        void Set(bool value, bool sendCallback)
+        void SetOn(bool value)
         {
             if (m_IsOn == value)
             {
@@ -416,10 +416,7 @@ namespace UnityEngine.UI
             {
                 m_Group.NotifyToggleOn(this);
             }
-            if (sendCallback)
-            {
-                onValueChanged.Invoke(m_IsOn);
-            }
+            onValueChanged.Invoke(m_IsOn);
         }
 
         bool OthersOn()
@@ -468,35 +465,21 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField] float m_MinValue = 0f;
-        [SerializeField] float m_MaxValue = 1f;
-        [SerializeField] bool m_WholeNumbers = false;
         [SerializeField] float m_Value;
         public SliderEvent onValueChanged = new SliderEvent();
 
-        // Clamped between m_MinValue and m_MaxValue (rounded when m_WholeNumbers); a change invokes onValueChanged.
+        // Clamped between 0 and 1; a change invokes onValueChanged.
         public virtual float value
         {
             get { return m_Value; }
-            set { Set(value, true); }
-        }
-
-        void Set(float input, bool sendCallback)
-        {
-            float lo = Math.Min(m_MinValue, m_MaxValue), hi = Math.Max(m_MinValue, m_MaxValue);
-            float v = Math.Max(lo, Math.Min(hi, input));
-            if (m_WholeNumbers)
+            set
             {
-                v = (float)Math.Round(v);
-            }
-            if (v == m_Value)
-            {
-                return;
-            }
-            m_Value = v;
-            if (sendCallback)
-            {
-                onValueChanged.Invoke(v);
+                float v = Math.Max(0f, Math.Min(1f, value));
+                if (v != m_Value)
+                {
+                    m_Value = v;
+                    onValueChanged.Invoke(v);
+                }
             }
         }
     }
@@ -515,19 +498,13 @@ namespace UnityEngine.UI
         public int value
         {
             get { return m_Value; }
-            set { Set(value, true); }
-        }
-
-        void Set(int input, bool sendCallback)
-        {
-            if (input == m_Value)
+            set
             {
-                return;
-            }
-            m_Value = input;
-            if (sendCallback)
-            {
-                onValueChanged.Invoke(m_Value);
+                if (value != m_Value)
+                {
+                    m_Value = value;
+                    onValueChanged.Invoke(m_Value);
+                }
             }
         }
 
