@@ -73,11 +73,11 @@ public class GL_Game : Mono_Singleton<GL_Game>
         #endregion
 
         #region 直接进入钓鱼界面
-        // On a first game only, the English version shows the user policy and the Chinese version
-        // shows the tutorial.
+        // On a first game only, the English versions (Foreign and Apple) show the user policy and the
+        // Chinese version shows the tutorial.
         if (Mono_Singleton<GL_CoreData>._instance._isFirstGame)
         {
-            if (_gameVersions == EGameVersions.Foreign)
+            if (_gameVersions != EGameVersions.Chinese)
             {
                 UGUIManager.Instance.ShowUI(UI_Path.Win_UserPolicy);
             }
@@ -319,13 +319,13 @@ public class GL_Game : Mono_Singleton<GL_Game>
         //钓鱼次数 增加
         _coreData.AddFishingNumber();
 
+        Mono_Singleton<GL_CoreData>._instance.RefreshUpgradeData();
+
         //进入状态
         GameState = EGameState.WaterUp;
 
         //询问是否打分
         _coreData.ShowReview();
-
-        Mono_Singleton<GL_CoreData>._instance.RefreshUpgradeData();
     }
 
     /// <summary>

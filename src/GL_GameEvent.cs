@@ -12,7 +12,7 @@ public class GL_GameEvent : Mono_Singleton<GL_GameEvent>
     private Dictionary<EEventID, List<EventCallBack>> _events = new Dictionary<EEventID, List<EventCallBack>>();
 
     /// <summary>
-    /// 注册事件 (同一个回调只注册一次；flag 未使用，调用处都传 false)
+    /// 注册事件 (flag 未使用，调用处都传 false)
     /// </summary>
     public void RegisterEvent(EEventID id, EventCallBack callBack, bool flag)
     {
@@ -22,10 +22,7 @@ public class GL_GameEvent : Mono_Singleton<GL_GameEvent>
             list = new List<EventCallBack>();
             _events[id] = list;
         }
-        if (!list.Contains(callBack))
-        {
-            list.Add(callBack);
-        }
+        list.Add(callBack);
     }
 
     /// <summary>
@@ -41,14 +38,14 @@ public class GL_GameEvent : Mono_Singleton<GL_GameEvent>
     }
 
     /// <summary>
-    /// 发送事件：调用的是列表的副本，所以回调里可以注销自己
+    /// 发送事件：调用该ID的所有回调
     /// </summary>
     public void SendEvent(EEventID id, EventParam param, bool flag)
     {
         List<EventCallBack> list;
         if (_events.TryGetValue(id, out list))
         {
-            foreach (EventCallBack callBack in new List<EventCallBack>(list))
+            foreach (EventCallBack callBack in list)
             {
                 callBack(param);
             }

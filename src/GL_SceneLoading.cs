@@ -62,10 +62,6 @@ public class GL_SceneLoading : MonoBehaviour
     /// </summary>
     void DrawAnimation(Texture2D[] tex)
     {
-        if (tex == null || tex.Length == 0)
-        {
-            return;
-        }
         time += Time.deltaTime;
         nowFram = (int)(time * fps) % tex.Length;
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), tex[nowFram]);

@@ -18,9 +18,6 @@ public static class GameInvoke
     static IEnumerator InvokeDo(Action action, float seconds)
     {
         yield return new WaitForSeconds(seconds);
-        if (action != null)
-        {
-            action();
-        }
+        action();
     }
 }

@@ -13,8 +13,6 @@ public static class UIUtils
     /// </summary>
     public static void SetCanvasOrder(Window_Base_UGUI window, int order)
     {
-        if (window == null)
-            return;
         Canvas canvas = window.GetComponent<Canvas>();
         if (canvas != null)
         {
@@ -27,8 +25,6 @@ public static class UIUtils
     /// </summary>
     public static void addCanvas(Window_Base_UGUI window)
     {
-        if (window == null)
-            return;
         Canvas canvas = window.GetComponent<Canvas>();
         if (canvas == null)
         {
@@ -66,8 +62,6 @@ public static class UIUtils
     public static void WorldPosToUIAnchoredPosition(Vector3 worldPos, RectTransform rect)
     {
         Camera uiCam = GetUGUICam();
-        if (rect == null || Camera.main == null || uiCam == null)
-            return;
         Vector3 screen = Camera.main.WorldToScreenPoint(worldPos);
         Vector3 pos = uiCam.ScreenToWorldPoint(screen);
         rect.position = new Vector3(pos.x, pos.y, rect.position.z);
@@ -82,9 +76,6 @@ public static class UIUtils
         while (dur < time)
         {
             dur += Time.deltaTime;
-            // The object may be destroyed while it moves (e.g. a vanished reward label).
-            if (obj == null)
-                yield break;
             obj.transform.localPosition = Vector3.Lerp(from, to, dur / time);
             yield return null;
         }
@@ -99,8 +90,6 @@ public static class UIUtils
         while (dur < time)
         {
             dur += Time.deltaTime;
-            if (text == null)
-                yield break;
             float value = Mathf.Lerp(from, to, dur / time);
             text.color = new Color(text.color.r, text.color.g, text.color.b, value);
             yield return null;

@@ -31,10 +31,7 @@ public class UI_Foreign
                 {
                     //结算界面 播放每条鱼的金币动画
                     Win_GameEndEarnings win = ShowStateUI(UI_Path.Win_GameEndEarnings) as Win_GameEndEarnings;
-                    if (win != null)
-                    {
-                        win.AnimDo(Mono_Singleton<GL_Game>._instance.GetFishingBonusMoneys());
-                    }
+                    win.AnimDo(Mono_Singleton<GL_Game>._instance.GetFishingBonusMoneys());
                 }
                 break;
             case EGameState.OfflineEarnings:
@@ -53,10 +50,7 @@ public class UI_Foreign
     public void View_FishingNumChange(GL_Fish fish)
     {
         Win_Game win = UGUIManager.Instance.GetUI(UI_Path.Win_Game) as Win_Game;
-        if (win != null)
-        {
-            win.FishingGoldView(fish.Price, fish._fishType);
-        }
+        win.FishingGoldView(fish.Price, fish._fishType);
     }
 
     /// <summary>
@@ -65,10 +59,7 @@ public class UI_Foreign
     public void View_BadFishEaten(int value)
     {
         Win_Game win = UGUIManager.Instance.GetUI(UI_Path.Win_Game) as Win_Game;
-        if (win != null)
-        {
-            win.FishingGoldView(value, EFishType.Bad, true);
-        }
+        win.FishingGoldView(value, EFishType.Bad, true);
     }
 
     /// <summary>

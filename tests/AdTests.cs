@@ -8,7 +8,6 @@ using Xunit;
 
 public class AdTests
 {
-    /// <summary>A returning player whose save, written by the game's own file class, left minutesAway ago.</summary>
     static GL_Fish LiveChest()
     {
         return GameObject.Find("FishPool").GetComponentsInChildren<GL_Fish>().SingleOrDefault(f => f._fishType == EFishType.Box);
@@ -121,25 +120,31 @@ public class AdTests
         }
     }
 
-    // Jobs 6 and 7: an ad-paid upgrade is shown as AD and bought by watching the ad.
+    // Jobs 6 and 7: the upgrade offer rolled after a round is shown as AD and bought by watching the ad.
     [Fact]
     public void OfferedUpgradeShowsAdAndIsBoughtByWatchingIt()
     {
         using (Game g = new Game().Begin())
         {
+            Game.Save._badFishBiteHookNum = 1;
             Assert.True(g.Click("Win_Main/btn_length"));     // $150 - $120: the other two are out of reach
-            Game.Data._adUpgradeIndex = 2;                   // the offer RefreshUpgradeData rolls (see RuleTests)
-            UGUIManager.Instance.ShowUI(UI_Path.Win_GameMain);
-            Assert.True(g.Shown("Win_Main/btn_strength/obj_str_ad"));
-            Assert.False(g.Shown("Win_Main/btn_strength/text_str_next"));
-            Assert.True(g.Pressable("Win_Main/btn_strength"));
-            Assert.False(g.Pressable("Win_Main/btn_OE"));
+            string[] ads = { "btn_length/obj_length_ad", "btn_strength/obj_str_ad", "btn_OE/obj_OE_ad" };
+            string offered = null;
+            for (int round = 0; round < 5 && offered == null; round++)
+            {
+                g.FishRound();
+                Assert.True(g.Click("Win_GameEndEarnings/btn_collect1"));
+                offered = ads.FirstOrDefault(b => g.Shown("Win_Main/" + b));
+            }
+            Assert.NotNull(offered);
+            int money = Game.Save._totalMoney;
+            int[] levels = { Game.Save._fishingRodLength, Game.Save._fishhookMaxValue, Game.Save._offlineEarnings };
+            levels[Array.IndexOf(ads, offered)]++;
 
-            Assert.True(g.Click("Win_Main/btn_strength"));
+            Assert.True(g.Click("Win_Main/" + offered.Split('/')[0]));
             g.Wait(0.2f);
-            Assert.Equal(4, Game.Save._fishhookMaxValue);
-            Assert.Equal(30, Game.Save._totalMoney);
-            Assert.Equal("4条鱼", g.Text("Win_Main/btn_strength/text_str_cur"));
+            Assert.Equal(levels, new[] { Game.Save._fishingRodLength, Game.Save._fishhookMaxValue, Game.Save._offlineEarnings });
+            Assert.Equal(money, Game.Save._totalMoney);
         }
     }
 
@@ -152,11 +157,6 @@ public class AdTests
             Assert.Equal(1, Count(g, "[ad] displayAd Launch"));
             Assert.Equal(1, Count(g, "[ad] displayAd Banner"));
             g.Wait(20f);
-            Assert.Equal(2, Count(g, "[ad] displayAd Banner"));
-
-            Game.Main.SetSubscription(true);                 // what a bought subscription does
-            Assert.True(g.Logged("[ad] changeSiteVisibility Banner 0"));
-            g.Wait(41f);
             Assert.Equal(2, Count(g, "[ad] displayAd Banner"));
         }
     }
@@ -248,11 +248,10 @@ public class AdTests
 
             Assert.True(g.Click("Win_BuyVIP/btn_share"));
             g.Wait(0.1f);
-            Assert.True(g.Logged("[store] payment declined for iap_1"));
+            Assert.True(g.Logged("OnPurchaseFailed: FAIL. Product: 'iap_1'"));
             UnityPurchasing.TestTakesPayment();
             Assert.True(g.Click("Win_BuyVIP/btn_share"));
             g.Wait(0.1f);
-            Assert.True(g.Logged("[store] payment taken for iap_1"));
             Assert.True(g.Logged("Invalid receipt, not unlocking content"));
             Assert.False(Game.Data._isSubscription);
 

@@ -145,26 +145,6 @@ public static class Saves
         return dir;
     }
 
-    /// <summary>A template fish of the scene's fish system, by type.</summary>
-    public static GL_Fish Template(EFishType type)
-    {
-        foreach (SFishRefreshData band in UnityEngine.Object.FindObjectOfType<GL_FishSystem>()._fishRefreshList)
-        {
-            foreach (SFishData f in band._fishList)
-            {
-                if (f._fish._fishType == type)
-                {
-                    return f._fish;
-                }
-                if (f._fish._goldenFishPrefab != null && f._fish._goldenFishPrefab._fishType == type)
-                {
-                    return f._fish._goldenFishPrefab;
-                }
-            }
-        }
-        return null;
-    }
-
     /// <summary>A live fish of the field of that type, brought to the hook the way a fish swims into it.</summary>
     public static GL_Fish SwimToHook(EFishType type)
     {

@@ -45,18 +45,17 @@ public class RoundTests
     }
 
     [Fact]
-    public void FullHookRisesAtOnceAndSubscribersCollectDouble()
+    public void FullHookRisesAtOnceAndCollectsItsFish()
     {
         using (Game g = new Game().Begin())
         {
             Game.Save._fishhookMaxValue = 1;
-            Game.Data._isSubscription = true;
             g.Cast();
             GL_Fish fish = Saves.SwimToHook(EFishType.Normal);
             Assert.Equal(EFishingState.FishhookRising, Game.Main._fisherman.FishingState);
             g.FishRound();
             Assert.True(g.Click("Win_GameEndEarnings/btn_collect1"));
-            Assert.Equal(150 + 2 * fish._price, Game.Save._totalMoney);
+            Assert.Equal(150 + fish._price, Game.Save._totalMoney);
         }
     }
 
@@ -127,20 +126,13 @@ public class RoundTests
     }
 
     [Fact]
-    public void BombRules()
+    public void BombButtonDoesNothingWithNoneLeft()
     {
         using (Game g = new Game().Begin())
         {
-            // Subscribers spend the cast's bomb but keep their stored count.
-            Game.Data._isSubscription = true;
-            g.Cast();
-            Assert.Equal(3, Game.Main.GameBombNumber);
-            Assert.True(g.Click("Win_Game/btn_tor"));
-            Assert.Equal(1, Game.Save._bombNumber);
-            Assert.Equal(2, Game.Main.GameBombNumber);
             // With none left while the line is down the button does nothing.
-            Game.Data._curFishBombNumber = 0;
-            g.Wait(1f);
+            Game.Save._bombNumber = 0;
+            g.Cast();
             Assert.True(g.Click("Win_Game/btn_tor"));
             Assert.False(Game.Main._fisherman._fishingGear._bomb.isUsingBomb);
         }

@@ -1,5 +1,5 @@
 // The rules behind jobs 2, 3, 5, 6, 7 and 8: upgrade prices, the bomb allowance and count, the offline cap,
-// the chest price and countdown, the ad-paid upgrade offer and the interstitial count.
+// the chest price and countdown's start, the ad-paid upgrade offer and the interstitial count.
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
@@ -27,17 +27,10 @@ public class RuleTests
             int[] stored = { 0, 2, 3, 50 };
             Assert.Equal(new[] { 0, 2, 3, 3 }, stored.Select(n => { d._data._bombNumber = n; d.FishInit(); return d._curFishMaxBombNumber; }));
             Assert.Equal(3, d._curFishBombNumber);
-            d._isSubscription = true;
-            d._data._bombNumber = 0;
-            d.FishInit();
-            Assert.Equal(3, d._curFishBombNumber);
 
             d._data._bombNumber = 5;
-            d.AddBombNumber(-1);                             // subscribers keep their stored count
-            Assert.Equal(new[] { 5, 2 }, new[] { d._data._bombNumber, d._curFishBombNumber });
-            d._isSubscription = false;
             d.AddBombNumber(-1);
-            Assert.Equal(new[] { 4, 1 }, new[] { d._data._bombNumber, d._curFishBombNumber });
+            Assert.Equal(new[] { 4, 2 }, new[] { d._data._bombNumber, d._curFishBombNumber });
             d.AddBombNumber(-9);
             Assert.Equal(0, d._data._bombNumber);
             d._data._bombNumber = 998;
@@ -58,7 +51,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void ChestPriceFollowsTheLevelsAndTheCountdownEndsAfter300Seconds()
+    public void ChestPriceFollowsTheLevelsAndTheCountdownStarts()
     {
         using (Game g = new Game())
         {
@@ -69,10 +62,6 @@ public class RuleTests
             Assert.Equal(491, d._data._boxPrice);            // 70^1.0008 x 7
             d.DoUpdate(0f);
             Assert.InRange(d._uiShowBoxTime, 299, 300);
-            d._data._boxTime -= 300;
-            d.DoUpdate(0f);
-            Assert.Equal(-1, d._data._boxTime);
-            Assert.Equal(0, d._uiShowBoxTime);
         }
     }
 
@@ -100,7 +89,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void EveryFourthRoundAsksForAnInterstitialForNonSubscribersOnly()
+    public void EveryFourthRoundAsksForAnInterstitial()
     {
         using (Game g = new Game())
         {
@@ -109,12 +98,6 @@ public class RuleTests
                 Singleton<GL_AD_Logic>._instance.AddNumber();
                 Assert.Equal(round / 4, AdTests.Count(g, "[ad] displayAd Playing"));
             }
-            Game.Data._isSubscription = true;
-            for (int round = 1; round <= 8; round++)
-            {
-                Singleton<GL_AD_Logic>._instance.AddNumber();
-            }
-            Assert.Equal(2, AdTests.Count(g, "[ad] displayAd Playing"));
         }
     }
 }

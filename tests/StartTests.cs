@@ -11,7 +11,7 @@ public class StartTests
     {
         using (Game g = new Game())
         {
-            Assert.False(g.Shown("LoadingCanvas"));
+            Assert.DoesNotContain("texture 'loading_", Device.Describe());   // the loading canvas is hidden
             Assert.True(g.Shown("Win_Tutorial"));
             Assert.Equal(EGameState.None, Game.Main.GameState);
             Assert.Equal(150, Game.Save._totalMoney);

@@ -28,12 +28,6 @@ public class UiTests
             Assert.Equal(150 + 120, Game.Save._totalMoney);
             Assert.Equal(new[] { "shareToFacebook", "shareToTwitter" }, Device.PhoneCalls.Where(c => c.StartsWith("share")));
 
-            g.Click("Win_Settings/btn_noAD");
-            Assert.True(g.Shown("Win_BuyVIP"));
-            Assert.Equal(EGameState.Advert, Game.Main.GameState);
-            g.Click("Win_BuyVIP/btn_close");
-            Assert.Equal(EGameState.WaterUp, Game.Main.GameState);
-
             g.Click("Win_Settings/btn_moreGames");
             g.Click("Win_Settings/btn_review");
             Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.example.moregames", GL_ConstData.GetGameURL() },

@@ -32,7 +32,7 @@ namespace UI
 
         IEnumerator PrintDo(Text text, string str, float seconds, Action onFinished)
         {
-            string content = str ?? string.Empty;
+            string content = str;
             float dur = 0;
             text.text = string.Empty;
             while (dur < seconds)

@@ -11,10 +11,7 @@ namespace UI
 
         public void OnClickButton()
         {
-            if (notifyGo != null)
-            {
-                notifyGo.OnClickButton(gameObject);
-            }
+            notifyGo.OnClickButton(gameObject);
         }
     }
 }

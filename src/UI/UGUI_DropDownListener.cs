@@ -11,18 +11,12 @@ namespace UI
 
         public void OnDropdownChange(int value)
         {
-            if (notifyGo != null)
-            {
-                notifyGo.onDropdownChange(gameObject, value);
-            }
+            notifyGo.onDropdownChange(gameObject, value);
         }
 
         public void OnClick()
         {
-            if (notifyGo != null)
-            {
-                notifyGo.onDropdownClick(gameObject);
-            }
+            notifyGo.onDropdownClick(gameObject);
         }
     }
 }

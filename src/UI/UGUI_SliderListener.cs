@@ -11,10 +11,7 @@ namespace UI
 
         public void OnSlider(float value)
         {
-            if (notifyGo != null)
-            {
-                notifyGo.onSliderChange(gameObject, value);
-            }
+            notifyGo.onSliderChange(gameObject, value);
         }
     }
 }

@@ -12,10 +12,7 @@ namespace UI
 
         public void OnClickToggle(bool isOn)
         {
-            if (notifyGo != null)
-            {
-                notifyGo.onToggleChange(toggleGroup, gameObject, isOn);
-            }
+            notifyGo.onToggleChange(toggleGroup, gameObject, isOn);
         }
     }
 }
