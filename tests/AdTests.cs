@@ -179,7 +179,7 @@ public class AdTests
             Assert.False(g.Shown("Win_ErrorNetwork"));
             Assert.True(g.Click("Win_Main/bomb_1"));
             Assert.True(g.Click("Win_ErrorNetwork/btn_open"));
-            Assert.Equal(1, Device.PhoneCalls.Count(c => c == "openSettings"));
+            Assert.Equal(1, Count(g, "[phone] openSettings"));
             Assert.False(g.Shown("Win_ErrorNetwork"));
         }
     }
@@ -289,7 +289,7 @@ public class AdTests
             Assert.True(g.Click("Win_GameEndEarnings/btn_collect1"));
             Assert.True(g.Shown("Win_Review"));
             Assert.True(g.Click("Win_Review/btn_stars"));
-            Assert.Equal(new[] { GL_ConstData.GetGameURL() }, Application.OpenedURLs);
+            Assert.Equal(new[] { "Application.OpenURL: " + GL_ConstData.GetGameURL() }, g.Log.Where(l => l.StartsWith("Application.OpenURL: ")));
             Assert.False(g.Shown("Win_Review"));
         }
     }

@@ -26,7 +26,7 @@ public class UiTests
             g.Click("Win_Settings/btn_facebook");
             g.Click("Win_Settings/btn_twitter");
             Assert.Equal(150 + 120, Game.Save._totalMoney);
-            Assert.Equal(new[] { "shareToFacebook", "shareToTwitter" }, Device.PhoneCalls.Where(c => c.StartsWith("share")));
+            Assert.Equal(new[] { "[phone] shareToFacebook", "[phone] shareToTwitter" }, g.Log.Where(l => l.StartsWith("[phone] share")));
 
             g.Click("Win_Settings/btn_noAD");
             Assert.True(g.Shown("Win_BuyVIP"));
@@ -36,8 +36,8 @@ public class UiTests
 
             g.Click("Win_Settings/btn_moreGames");
             g.Click("Win_Settings/btn_review");
-            Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.example.moregames", GL_ConstData.GetGameURL() },
-                Application.OpenedURLs);
+            Assert.Equal(new[] { "Application.OpenURL: https://play.google.com/store/apps/details?id=com.example.moregames", "Application.OpenURL: " + GL_ConstData.GetGameURL() },
+                g.Log.Where(l => l.StartsWith("Application.OpenURL: ")));
             g.Click("Win_Settings/btn_policy");
             Assert.True(g.Shown("Win_UserPolicy"));
             g.Click("Win_UserPolicy/btn_close");

@@ -62,7 +62,6 @@ namespace UnityEngine
             {
                 if (method == "getPackageName") return Application.identifier;
                 Debug.Log("[phone] " + method);
-                Device.PhoneCalls.Add(method);
                 return null;
             }
             Debug.Log("[java] " + className + "." + method + " (no stand-in)");

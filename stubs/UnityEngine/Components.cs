@@ -80,46 +80,31 @@ namespace UnityEngine
         }
     }
 
-    // Records the state last asked for; no animation runs.
+    // No animation runs.
     public class Animator : Behaviour
     {
         [NonSerialized] public float speed = 1f;
-        [NonSerialized] public string currentState;
 
-        public void Play(string stateName) { currentState = stateName; }
+        public void Play(string stateName) { }
 
-        public void Play(string stateName, int layer, float normalizedTime) { currentState = stateName; }
+        public void Play(string stateName, int layer, float normalizedTime) { }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture;
         public Rect rect;
-        public Vector2 pivot;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot };
+            return new Sprite { rect = rect };
         }
     }
 
     public class Texture2D : Object
     {
-        private int _width;
-        private int _height;
-        private Color[] _pixels;
+        public Texture2D(int width, int height) { }
 
-        public Texture2D(int width, int height)
-        {
-            _width = width;
-            _height = height;
-            _pixels = new Color[Math.Max(0, width) * Math.Max(0, height)];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x >= 0 && x < _width && y >= 0 && y < _height) _pixels[y * _width + x] = color;
-        }
+        public void SetPixel(int x, int y, Color color) { }
 
         public void Apply() { }
     }

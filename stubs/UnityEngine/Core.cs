@@ -6,11 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
-    {
-    }
-
     public class Object
     {
         static int s_NextId = 1;
@@ -84,11 +79,6 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go)
-            {
-                go.transform.root.gameObject.m_Persistent = true;
-            }
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -132,7 +122,6 @@ namespace UnityEngine
         [NonSerialized] internal List<Component> m_Components = new List<Component>();
         [NonSerialized] internal bool m_Active = true;
         [NonSerialized] internal bool m_IsAsset;
-        [NonSerialized] internal bool m_Persistent;
         [NonSerialized] Transform m_Transform;
         public int layer;
         public string tag = "Untagged";
@@ -473,7 +462,6 @@ namespace UnityEngine
             {
                 p.m_Children.Add(this);
             }
-            Engine.Reparented(this);
             if (worldPositionStays)
             {
                 position = pos;

@@ -11,9 +11,6 @@ namespace UnityEngine
 {
     public static class Device
     {
-        // What the phone (UnityPlayer activity) was asked, in order.
-        public static List<string> PhoneCalls = new List<string>();
-
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
         public static void Tap(float x, float y)
@@ -198,11 +195,6 @@ namespace UnityEngine
                 if (l.Length == 0 || l.StartsWith("#")) continue;
                 Command(l);
             }
-        }
-
-        internal static void ResetState()
-        {
-            PhoneCalls.Clear();
         }
     }
 }

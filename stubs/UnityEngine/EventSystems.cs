@@ -77,24 +77,14 @@ namespace UnityEngine.EventSystems
         public Vector2 position { get; set; }
         public int pointerId { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
-        public RaycastResult pointerPressRaycast { get; set; }
         // The object that got the press (pointer down handler, else click handler).
         public GameObject pointerPress { get; set; }
         public bool eligibleForClick { get; set; }
-        public int clickCount { get; set; }
     }
 
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public int index;
-        public int sortingOrder;
-        public Vector2 screenPosition;
-
-        public override string ToString()
-        {
-            return "Name: " + (gameObject != null ? gameObject.name : "null") + ", index: " + index + ", sortingOrder: " + sortingOrder;
-        }
     }
 
     public static class ExecuteEvents
@@ -196,7 +186,6 @@ namespace UnityEngine.EventSystems
         public static EventSystem current
         {
             get { return s_Current; }
-            set { s_Current = value; }
         }
 
         // Reset hook called by Player.Reset().
@@ -259,10 +248,7 @@ namespace UnityEngine.EventSystems
             {
                 raycastResults.Add(new RaycastResult
                 {
-                    gameObject = hits[i].Key.gameObject,
-                    index = i,
-                    sortingOrder = SortingOrder(hits[i].Key),
-                    screenPosition = p
+                    gameObject = hits[i].Key.gameObject
                 });
             }
         }
@@ -332,7 +318,6 @@ namespace UnityEngine.EventSystems
                 data.position = MousePosition();
                 RaycastResult hit = TopHit(data);
                 data.pointerCurrentRaycast = hit;
-                data.pointerPressRaycast = hit;
                 data.eligibleForClick = true;
                 m_Pointer = data;
                 m_ClickTarget = ExecuteEvents.GetEventHandler<IPointerClickHandler>(hit.gameObject);
@@ -355,7 +340,6 @@ namespace UnityEngine.EventSystems
                 GameObject releaseTarget = ExecuteEvents.GetEventHandler<IPointerClickHandler>(hit.gameObject);
                 if (clickTarget != null && releaseTarget == clickTarget && data.eligibleForClick)
                 {
-                    data.clickCount = 1;
                     ExecuteEvents.Execute(clickTarget, data, ExecuteEvents.pointerClickHandler);
                 }
                 data.eligibleForClick = false;

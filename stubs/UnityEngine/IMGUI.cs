@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, LowerLeft }
 
     [Serializable]
     public class GUIStyleState
@@ -23,7 +23,7 @@ namespace UnityEngine
         public TextAnchor alignment;
     }
 
-    public enum EventType { MouseDown, MouseUp, MouseMove, MouseDrag, KeyDown, KeyUp, ScrollWheel, Repaint, Layout, Used, Ignore }
+    public enum EventType { MouseDown, MouseUp, KeyDown, KeyUp, Repaint }
 
     public class Event
     {

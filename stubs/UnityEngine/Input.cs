@@ -5,15 +5,10 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Comma = 44, Minus = 45, Period = 46, Slash = 47,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        None = 0, Return = 13, Escape = 27,
+        Minus = 45,
         Equals = 61,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        Mouse0 = 323, Mouse1, Mouse2,
+        F12 = 293,
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -109,7 +104,6 @@ namespace UnityEngine
             queue.Clear();
             EndFrame();
             mouse = new Vector3(0f, 0f, 0f);
-            Device.ResetState();
         }
     }
 }

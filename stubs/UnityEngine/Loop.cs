@@ -75,9 +75,9 @@ namespace UnityEngine
             s_Scenes[name]();
         }
 
-        public static void Later(Action action, int frames = 1)
+        public static void Later(Action action)
         {
-            s_Later.Add(new KeyValuePair<int, Action>(Time.frameCount + frames, action));
+            s_Later.Add(new KeyValuePair<int, Action>(Time.frameCount + 1, action));
         }
 
         public static void Run(float seconds)
@@ -363,10 +363,6 @@ namespace UnityEngine
                     }
                 }
             }
-        }
-
-        internal static void Reparented(Transform t)
-        {
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, Coroutine parent)

@@ -1,6 +1,5 @@
 // Stand-in for Unity's inspector attributes, Debug, Screen, Application, LayerMask, JsonUtility and the UnityEngine.Rendering / UnityEngine.Diagnostics names the game uses.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using Newtonsoft.Json;
@@ -50,7 +49,7 @@ namespace UnityEngine
 
     // ---- Logging ----
 
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+    public enum LogType { Error = 0, Log = 3, Exception = 4 }
 
     // Each call prints one line to standard output and raises Application.logMessageReceived.
     public static class Debug
@@ -77,8 +76,6 @@ namespace UnityEngine
             string prefix = type switch
             {
                 LogType.Error => "[Error] ",
-                LogType.Assert => "[Assert] ",
-                LogType.Warning => "[Warning] ",
                 LogType.Exception => "[Exception] ",
                 _ => "",
             };
@@ -98,15 +95,9 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
         OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
-        WebGLPlayer = 17,
         tvOS = 31,
     }
 
@@ -122,9 +113,6 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
         public static event LogCallback logMessageReceived;
-
-        // Every URL passed to OpenURL, oldest first, so tests can check them.
-        public static List<string> OpenedURLs = new List<string>();
 
         private static bool _reachable = true;
 
@@ -153,11 +141,10 @@ namespace UnityEngine
         // The device's "network on/off" switch.
         internal static void SetReachable(bool on) { _reachable = on; }
 
-        // Called by Player.Reset: network back on, URL record cleared.
+        // Called by Player.Reset: network back on.
         internal static void ResetState()
         {
             _reachable = true;
-            OpenedURLs.Clear();
         }
 
         public static void Quit() => Debug.Log("Application.Quit");
@@ -165,7 +152,6 @@ namespace UnityEngine
         public static void OpenURL(string url)
         {
             Debug.Log("Application.OpenURL: " + url);
-            OpenedURLs.Add(url);
         }
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type) =>
@@ -200,35 +186,16 @@ namespace UnityEngine.Rendering
     public enum StencilOp
     {
         Keep = 0,
-        Zero = 1,
-        Replace = 2,
-        IncrementSaturate = 3,
-        DecrementSaturate = 4,
-        Invert = 5,
-        IncrementWrap = 6,
-        DecrementWrap = 7,
     }
 
     public enum CompareFunction
     {
-        Disabled = 0,
-        Never = 1,
-        Less = 2,
         Equal = 3,
-        LessEqual = 4,
-        Greater = 5,
-        NotEqual = 6,
-        GreaterEqual = 7,
-        Always = 8,
     }
 
     [Flags]
     public enum ColorWriteMask
     {
-        Alpha = 1,
-        Blue = 2,
-        Green = 4,
-        Red = 8,
         All = 15,
     }
 }

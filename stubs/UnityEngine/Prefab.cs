@@ -97,7 +97,6 @@ namespace UnityEngine
         {
             GameObject go = new GameObject((string)node["name"] ?? defaultName, (bool?)node["ui"] ?? false, true);
             go.m_Active = (bool?)node["active"] ?? true;
-            go.tag = (string)node["tag"] ?? go.tag;
             Transform t = go.transform;
             if (parent != null)
             {
@@ -107,10 +106,6 @@ namespace UnityEngine
             if (node["position"] != null)
             {
                 t.localPosition = (Vector3)Convert(node["position"], typeof(Vector3), go);
-            }
-            if (node["scale"] != null)
-            {
-                t.localScale = (Vector3)Convert(node["scale"], typeof(Vector3), go);
             }
             if (node["size"] != null && t is RectTransform rt)
             {
@@ -215,7 +210,7 @@ namespace UnityEngine
             {
                 return Resolve((string)value, root).GetComponent(type);
             }
-            if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color))
+            if (type == typeof(Vector2) || type == typeof(Vector3))
             {
                 float[] v = value.ToObject<float[]>();
                 float Get(int i, float d) => i < v.Length ? v[i] : d;
@@ -223,11 +218,7 @@ namespace UnityEngine
                 {
                     return new Vector2(Get(0, 0f), Get(1, 0f));
                 }
-                if (type == typeof(Vector3))
-                {
-                    return new Vector3(Get(0, 0f), Get(1, 0f), Get(2, 0f));
-                }
-                return new Color(Get(0, 1f), Get(1, 1f), Get(2, 1f), Get(3, 1f));
+                return new Vector3(Get(0, 0f), Get(1, 0f), Get(2, 0f));
             }
             if (type == typeof(AnimationCurve))
             {
@@ -247,15 +238,6 @@ namespace UnityEngine
                     result.SetValue(Convert(arr[i], type.GetElementType(), root), i);
                 }
                 return result;
-            }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                IList list = (IList)Activator.CreateInstance(type);
-                foreach (JToken item in (JArray)value)
-                {
-                    list.Add(Convert(item, type.GetGenericArguments()[0], root));
-                }
-                return list;
             }
             if (value is JObject obj && type.IsClass && type != typeof(string))
             {
@@ -358,7 +340,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if (!IsEngine(t) && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)
+                    if (!IsEngine(t) && !f.IsPublic)
                     {
                         continue;
                     }

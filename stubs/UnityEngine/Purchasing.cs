@@ -9,19 +9,17 @@ namespace UnityEngine.Purchasing
     public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid,
-        UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown
+        PaymentDeclined
     }
 
     public class ProductDefinition
     {
-        public ProductDefinition(string id, string storeSpecificId, ProductType type)
+        public ProductDefinition(string id, ProductType type)
         {
             this.id = id;
-            this.storeSpecificId = storeSpecificId;
+            this.storeSpecificId = id;
             this.type = type;
         }
-        public ProductDefinition(string id, ProductType type) : this(id, id, type) { }
 
         public string id { get; private set; }
         public string storeSpecificId { get; private set; }
@@ -205,17 +203,13 @@ namespace UnityEngine.Purchasing.Security
     // and the stand-in cannot check signatures, so every receipt is refused.
     public class CrossPlatformValidator
     {
-        readonly bool hasKey;
-
         public CrossPlatformValidator(byte[] googlePublicKey, byte[] appleRootCert, string appBundleId)
         {
-            hasKey = (googlePublicKey != null && googlePublicKey.Length > 0) || (appleRootCert != null && appleRootCert.Length > 0);
         }
 
         public IPurchaseReceipt[] Validate(string unityIAPReceipt)
         {
-            if (!hasKey) throw new IAPSecurityException("no store key to check the receipt");
-            throw new IAPSecurityException("the receipt's signature cannot be checked here");
+            throw new IAPSecurityException("no store key to check the receipt");
         }
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
         Additive,
     }
 
@@ -23,16 +22,6 @@ namespace UnityEngine.SceneManagement
             AsyncOperation op = new AsyncOperation();
             Player.Later(() =>
             {
-                if (mode == LoadSceneMode.Single)
-                {
-                    foreach (GameObject go in Engine.Objects())
-                    {
-                        if (go.transform.m_Parent == null && !go.m_Persistent)
-                        {
-                            Engine.DestroyNow(go);
-                        }
-                    }
-                }
                 build();
                 op.progress = 1f;
                 op.isDone = true;

@@ -22,8 +22,8 @@ namespace UnityEngine.UI
 
     public abstract class Graphic : UIBehaviour
     {
-        [SerializeField] Color m_Color = Color.white;
-        [SerializeField] bool m_RaycastTarget = true;
+        Color m_Color = Color.white;
+        bool m_RaycastTarget = true;
 
         public virtual Color color
         {
@@ -89,9 +89,9 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        [SerializeField] Sprite m_Sprite;
+        Sprite m_Sprite;
         [NonSerialized] Sprite m_OverrideSprite;
-        [SerializeField] float m_FillAmount = 1f;
+        float m_FillAmount = 1f;
 
         public Sprite sprite
         {
@@ -127,9 +127,9 @@ namespace UnityEngine.UI
 
     public class Text : MaskableGraphic
     {
-        [SerializeField] string m_Text = string.Empty;
-        [SerializeField] Font m_Font;
-        [SerializeField] int m_FontSize = 14;
+        string m_Text = string.Empty;
+        Font m_Font;
+        int m_FontSize = 14;
 
         public virtual string text
         {
@@ -187,7 +187,6 @@ namespace UnityEngine.UI
         public Color normalColor;
         public Color highlightedColor;
         public Color pressedColor;
-        public Color selectedColor;
         public Color disabledColor;
         public float colorMultiplier;
         public float fadeDuration;
@@ -200,7 +199,6 @@ namespace UnityEngine.UI
                 cb.normalColor = new Color(1f, 1f, 1f, 1f);
                 cb.highlightedColor = new Color(245f / 255f, 245f / 255f, 245f / 255f, 1f);
                 cb.pressedColor = new Color(200f / 255f, 200f / 255f, 200f / 255f, 1f);
-                cb.selectedColor = cb.highlightedColor;
                 cb.disabledColor = new Color(200f / 255f, 200f / 255f, 200f / 255f, 128f / 255f);
                 cb.colorMultiplier = 1f;
                 cb.fadeDuration = 0.1f;
@@ -235,10 +233,10 @@ namespace UnityEngine.UI
     {
         public enum Transition { None, ColorTint, SpriteSwap, Animation }
 
-        [SerializeField] bool m_Interactable = true;
-        [SerializeField] Transition m_Transition = Transition.ColorTint;
-        [SerializeField] ColorBlock m_Colors = ColorBlock.defaultColorBlock;
-        [SerializeField] Navigation m_Navigation = Navigation.defaultNavigation;
+        bool m_Interactable = true;
+        Transition m_Transition = Transition.ColorTint;
+        ColorBlock m_Colors = ColorBlock.defaultColorBlock;
+        Navigation m_Navigation = Navigation.defaultNavigation;
 
         public bool interactable
         {
@@ -277,7 +275,7 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
         public ButtonClickedEvent onClick
         {
@@ -307,13 +305,12 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        [SerializeField] bool m_AllowSwitchOff;
+        bool m_AllowSwitchOff;
         [NonSerialized] List<Toggle> m_Toggles = new List<Toggle>();
 
         public bool allowSwitchOff
         {
             get { return m_AllowSwitchOff; }
-            set { m_AllowSwitchOff = value; }
         }
 
         List<Toggle> Toggles
@@ -368,8 +365,8 @@ namespace UnityEngine.UI
         }
 
         public ToggleEvent onValueChanged = new ToggleEvent();
-        [SerializeField] ToggleGroup m_Group;
-        [SerializeField] bool m_IsOn;
+        ToggleGroup m_Group;
+        bool m_IsOn;
 
         // Setting the group registers this toggle with it (and leaves the old one).
         public ToggleGroup group
@@ -465,7 +462,7 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField] float m_Value;
+        float m_Value;
         public SliderEvent onValueChanged = new SliderEvent();
 
         // Clamped between 0 and 1; a change invokes onValueChanged.
@@ -491,7 +488,7 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField] int m_Value;
+        int m_Value;
         public DropdownEvent onValueChanged = new DropdownEvent();
 
         // A change invokes onValueChanged.
