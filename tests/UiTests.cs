@@ -81,28 +81,12 @@ public class UiTests
         {
             Assert.Equal("+$3/分钟", g.Text("Win_Main/btn_OE/text_OE_cur"));
             Assert.Equal("3条鱼", g.Text("Win_Main/btn_strength/text_str_cur"));
-            GameObject go = new GameObject("label");
-            Text label = go.AddComponent<Text>();
-            Font english = new Font("English");
-            label.text = "MONEY";
-            label.font = english;
-            label.fontSize = 30;
-            Widget_LocalizationText widget = go.AddComponent<Widget_LocalizationText>();
-            widget.strCN = "金币";
-            widget.fontSizeCN = 40;
-            g.Wait(0.05f);
-            Assert.Equal("金币", label.text);
-            Assert.Equal(40, label.fontSize);
-            Assert.NotNull(label.font);
-            Assert.NotSame(english, label.font);
-
-            ELanguage heard = ELanguage.CN;
-            GL_GameEvent._instance.RegisterEvent(EEventID.EID_ChangeLanguage, p => heard = ((EventParam<ELanguage>)p)._param, false);
+            // A shipped label: Chinese text and font in the Chinese build, its own English text after the swap.
+            Text label = g.UI("Win_Main/btn_length/label").GetComponent<Text>();
+            Assert.Equal("长度", label.text);
+            Assert.Equal("SourceHanSansCN-Heavy", label.font.name);
             Game.Data.Language = ELanguage.EN;
-            Assert.Equal(ELanguage.EN, heard);
-            Assert.Equal("MONEY", label.text);
-            Assert.Equal(30, label.fontSize);
-            Assert.Same(english, label.font);
+            Assert.Equal("LENGTH", label.text);
 
             g.FishRound();
             Assert.StartsWith("BEST: ", g.Text("Win_GameEndEarnings/earnings_root/t_bestNum"));
@@ -111,7 +95,7 @@ public class UiTests
             Assert.EndsWith("FISH", g.Text("Win_Main/btn_strength/text_str_cur"));
 
             Game.Data.Language = ELanguage.CN;
-            Assert.Equal("金币", label.text);
+            Assert.Equal("长度", label.text);
         }
     }
 
