@@ -1,4 +1,4 @@
-// Stand-in for Unity's Camera, renderers, Animator, audio and asset types (Sprite, Texture2D, AudioClip, Font, Material): they keep what is set on them; nothing is drawn or played.
+// Stand-in for Unity's Camera, renderers, Animator, audio and asset types (Sprite, Texture2D, AudioClip, Font, Material): they keep what the game reads back; nothing is drawn or played.
 using System;
 using System.Collections.Generic;
 
