@@ -305,13 +305,7 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        bool m_AllowSwitchOff;
         [NonSerialized] List<Toggle> m_Toggles = new List<Toggle>();
-
-        public bool allowSwitchOff
-        {
-            get { return m_AllowSwitchOff; }
-        }
 
         List<Toggle> Toggles
         {
@@ -386,8 +380,8 @@ namespace UnityEngine.UI
             }
         }
 
-        // A change invokes onValueChanged; turning on turns the group's other toggles off. In a group that
-        // does not allow switch off, the last toggle that is on cannot be turned off.
+        // A change invokes onValueChanged; turning on turns the group's other toggles off. In a group, the
+        // last toggle that is on cannot be turned off.
         public bool isOn
         {
             get { return m_IsOn; }
@@ -403,7 +397,7 @@ namespace UnityEngine.UI
             if (m_Group != null)
             {
                 m_Group.RegisterToggle(this);
-                if (!value && !m_Group.allowSwitchOff && !OthersOn())
+                if (!value && !OthersOn())
                 {
                     return;
                 }
