@@ -32,14 +32,13 @@ namespace UI
 
         IEnumerator PrintDo(Text text, string str, float seconds, Action onFinished)
         {
-            string content = str;
             float dur = 0;
             text.text = string.Empty;
             while (dur < seconds)
             {
                 dur += Time.deltaTime;
-                int count = (int)Mathf.Lerp(0, content.Length, dur / seconds);
-                text.text = content.Substring(0, count);
+                int count = (int)Mathf.Lerp(0, str.Length, dur / seconds);
+                text.text = str.Substring(0, count);
                 yield return null;
             }
             text.text = str;
