@@ -66,9 +66,9 @@ public class GL_AudioPlayback : Mono_Singleton<GL_AudioPlayback>
         audioSource.Play();
         if (!isLoop)
         {
-            // Non-looping sounds remove themselves after the clip's length. Looping ones stay
-            // until destroyed by the caller or together with their parent.
-            Destroy(soundGameObject, clip.length);
+            // Non-looping sounds remove themselves after the clip's length at that pitch. Looping
+            // ones stay until destroyed by the caller or together with their parent.
+            Destroy(soundGameObject, clip.length / Mathf.Abs(pitch));
         }
         return audioSource;
     }
@@ -118,7 +118,7 @@ public class GL_AudioPlayback : Mono_Singleton<GL_AudioPlayback>
         audioSource.Play();
         if (!isLoop)
         {
-            Destroy(soundGameObject, clip.length);
+            Destroy(soundGameObject, clip.length / Mathf.Abs(pitch));
         }
         return audioSource;
     }

@@ -180,13 +180,13 @@ public class GL_ConsoleOrder : MonoBehaviour
         if (GUI.Button(new Rect(rightTipsPositon.x, y, rightTipsPositon.width, rightTipsPositon.height), "保存"))
         {
             SerializableData data = new SerializableData();
-            // An empty field is saved as 0. Text that is not an integer makes int.Parse throw, and
-            // nothing is saved.
-            data._totalMoney = int.Parse(_money != string.Empty ? _money : "0");
-            data._fishingRodLength = int.Parse(_length != string.Empty ? _length : "0");
-            data._fishhookMaxValue = int.Parse(_strength != string.Empty ? _strength : "0");
-            data._offlineEarnings = int.Parse(_earnngs != string.Empty ? _earnngs : "0");
-            data._bombNumber = int.Parse(_bomb != string.Empty ? _bomb : "0");
+            // An empty or never-edited field is saved as 0. Text that is not an integer makes int.Parse
+            // throw, and nothing is saved.
+            data._totalMoney = int.Parse(!string.IsNullOrEmpty(_money) ? _money : "0");
+            data._fishingRodLength = int.Parse(!string.IsNullOrEmpty(_length) ? _length : "0");
+            data._fishhookMaxValue = int.Parse(!string.IsNullOrEmpty(_strength) ? _strength : "0");
+            data._offlineEarnings = int.Parse(!string.IsNullOrEmpty(_earnngs) ? _earnngs : "0");
+            data._bombNumber = int.Parse(!string.IsNullOrEmpty(_bomb) ? _bomb : "0");
 
             GL_Game._instance.RefreshAllData(data);
         }

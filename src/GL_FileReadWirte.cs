@@ -17,7 +17,7 @@ public class GL_FileReadWirte
 
     public void Wirte(object obj)
     {
-        Stream stream = File.Open(_filePath, FileMode.OpenOrCreate);
+        using Stream stream = File.Open(_filePath, FileMode.Create);
         if (null == stream)
         {
             return;
@@ -31,7 +31,7 @@ public class GL_FileReadWirte
     {
         object result = null;
 
-        Stream stream = File.Open(_filePath, FileMode.OpenOrCreate);
+        using Stream stream = File.Open(_filePath, FileMode.OpenOrCreate);
         if (null == stream || 0 == stream.Length)
         {
             stream.Close();

@@ -106,12 +106,11 @@ public class GL_Fish : MonoBehaviour
         _xSpeed = Random.Range(_minSpeed, _maxSpeed);
         transform.position = pos;
         transform.eulerAngles = Vector3.zero;
-        // If v equals the current facing, the setter below does nothing. This uniform scale and
-        // the old move direction then stay.
         transform.localScale = Vector3.one * 0.75f;
         _initialY = pos.y;
         // v is cast straight to the enum. Values other than Left or Right change neither scale nor
-        // direction.
+        // direction. The facing is reset first, so a fish reborn with its old facing is scaled again.
+        _fishForward = EFishForward.None;
         FishForward = (EFishForward)v;
 
         //进入时瞬间调整到第一帧同时停止下一帧的动画， 防止屏幕内有吃食动画的鱼同时进行吃食
@@ -331,7 +330,6 @@ public class GL_Fish : MonoBehaviour
                 // Subtracting the interval keeps the leftover time, so bites stay evenly spaced.
                 _timer -= _badFreq;
             }
-            _timer += time;
         }
     }
 }

@@ -81,7 +81,7 @@ public class GL_FishSystem : MonoBehaviour
                 // -22.5 to -28.5.
                 float y = -UnityEngine.Random.Range(0.75f, 0.95f);
                 y *= Mono_Singleton<GL_CoreData>._instance._fishingRodLengthReal;
-                if (y % 2 == 1)
+                if (y % 2 == -1)
                     y -= 1;
                 GL_Fish fish = TakeFish(_boxPrefab);
 
@@ -129,7 +129,7 @@ public class GL_FishSystem : MonoBehaviour
                         fish = fish._goldenFishPrefab;
 
                     int y = -UnityEngine.Random.Range(item._start, item._end);
-                    if (y % 2 == 1)
+                    if (y % 2 == -1)
                         y -= 1;
                     GL_Fish temp = TakeFish(fish);
 
@@ -158,9 +158,10 @@ public class GL_FishSystem : MonoBehaviour
         for(int i = 0; i < data._number; i++)
         {
             GL_Fish fish = CalculateFishProp(data._fishList);                               //计算鱼类
-            // Integer Random.Range excludes _end: start 10 and end 20 yield depths -10 to -19.
+            // Integer Random.Range excludes _end, and odd depths go one deeper: start 10 and end 20
+            // yield even depths -10 to -20.
             int y = -UnityEngine.Random.Range(data._start, data._end);               //计算y值
-            if (y % 2 == 1)
+            if (y % 2 == -1)
                 y -= 1;
             GL_Fish temp = TakeFish(fish);                                                  //取鱼
 

@@ -411,7 +411,7 @@ public class GL_Fisherman : MonoBehaviour
 
             Destroy(_biteSource[i].gameObject);
         }
-
+        _biteSource.Clear();
     }
 
     /// <summary>

@@ -36,7 +36,7 @@ public class GL_Input : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             // Taps that land on a UI element don't count as a press.
-            if (!EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+            if (!EventSystem.current.IsPointerOverGameObject(Input.touchCount > 0 ? Input.GetTouch(0).fingerId : -1))
                 _mouseInfo._isMouseDown = true;
         }
 

@@ -29,7 +29,7 @@ public class GL_Time
     /// <returns></returns>
     public long GetTimestamp()
     {
-        DateTime serverTime = DateTime.Now;
+        DateTime serverTime = DateTime.UtcNow;
         long nTime = (long)((serverTime - _initialTime).TotalMilliseconds);
         return nTime;
     }

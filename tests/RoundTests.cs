@@ -30,6 +30,11 @@ public class RoundTests
             Assert.Equal("1/3", g.Text("Win_Game/text_fishNum"));
             Device.Drag(300);
             Assert.True(Game.Main.FishhookPosition.x > 0f);
+            // A fish reborn facing left, as it faced before, is mirrored again.
+            GL_Fish reborn = Object.FindObjectsOfType<GL_Fish>().First(f => f.FishState == EFishState.Live);
+            reborn.RebirthFish(reborn.transform.position, (int)EFishForward.Left);
+            reborn.RebirthFish(reborn.transform.position, (int)EFishForward.Left);
+            Assert.True(reborn.transform.localScale.x < 0f);
             g.FishRound();
             int sum = Game.Main.GetFishingBonusMoneys().Sum();
             Assert.True(sum > 0);
@@ -96,7 +101,8 @@ public class RoundTests
             GL_Fish golden = Saves.SwimToHook(EFishType.Golden);
             Saves.SwimToHook(EFishType.Bad);
             g.Wait(1.1f);
-            Assert.True(golden._integrity < 1f);
+            // One bite each 0.5 s, a fifth of the fish each.
+            Assert.Equal(0.6f, golden._integrity, 3);
             Assert.Equal(1f, good._integrity);
             Assert.Contains(Floats(g), t => t.StartsWith("-$"));
             g.Wait(2.5f);
