@@ -243,7 +243,7 @@ public class UGUIManager : MonoBehaviour
             return win;
         }
 
-        win = CreateUI(uiname, initdata);
+        win = CreateUI(uiname, initdata, isHide);
         
         return win;
     }
@@ -293,6 +293,7 @@ public class UGUIManager : MonoBehaviour
     {
         if (ui == null)
             return;
+        Dic_Hide(ui);
         ui.Hide();
     }
 
@@ -319,11 +320,10 @@ public class UGUIManager : MonoBehaviour
     /// </summary>
     public void HideAllUI()
     {
-        // Lowers each window in the stacking order and then hides it; entries stay in _dic, so
+        // HideUI lowers each window in the stacking order and hides it; entries stay in _dic, so
         // ShowUI can bring them back.
         foreach (Window_Base_UGUI ui in new List<Window_Base_UGUI>(_dic.Keys))
         {
-            Dic_Hide(ui);
             HideUI(ui);
         }
     }
@@ -463,12 +463,12 @@ public class UGUIManager : MonoBehaviour
     /// </summary>
     /// <param name="uiname">ui的名字（string）</param>
     /// <returns></returns>
-    Window_Base_UGUI CreateUI(string uiname, object initdata = null)
+    Window_Base_UGUI CreateUI(string uiname, object initdata = null, bool isHide = false)
     {
         GameObject uiprefab = Resources.Load<GameObject>(uiname);
         if (uiprefab != null)
         {
-            return _CreateUI(uiname, uiprefab, initdata);
+            return _CreateUI(uiname, uiprefab, initdata, isHide);
         }
         Debug.LogError("没有加载到资源" + uiname);
 

@@ -20,8 +20,6 @@ public class UIClickPassThrough : MonoBehaviour, IPointerClickHandler, IPointerD
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        // A click also sends Submit to the objects underneath.
-        PassEvent<ISubmitHandler>(eventData, ExecuteEvents.submitHandler);
         PassEvent<IPointerClickHandler>(eventData, ExecuteEvents.pointerClickHandler);
     }
 
@@ -37,9 +35,9 @@ public class UIClickPassThrough : MonoBehaviour, IPointerClickHandler, IPointerD
 
         for (int i = 0; i < results.Count; i++)
         {
-            // Only the object that first received the event is skipped. Every other hit, parents
-            // included, gets the event directly without bubbling.
-            if (current != results[i].gameObject)
+            // The object that first received the event and this object itself are skipped. Every
+            // other hit, parents included, gets the event directly without bubbling.
+            if (current != results[i].gameObject && results[i].gameObject != gameObject)
             {
                 ExecuteEvents.Execute(results[i].gameObject, data, function);
             }

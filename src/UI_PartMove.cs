@@ -45,7 +45,9 @@ public class UI_PartMove : MonoBehaviour
 
     void Do()
     {
-        // isOpen starts false, so the first click moves to endTarget.
+        // isOpen starts false, so the first click moves to endTarget. A move still running is
+        // stopped, so only one coroutine writes the position.
+        StopAllCoroutines();
         isOpen=!isOpen;
         isMove = true;
         if (isOpen)

@@ -39,17 +39,16 @@ public class Widget_LocalizationText : MonoBehaviour
             saveFontSize = text.fontSize;
             saveFontColor = text.color;
 
+            // A font set in the Inspector is kept; otherwise the Chinese font is loaded.
             if (fontCN == null)
             {
-                fontCN = saveFont;
+                fontCN = Resources.Load<Font>("ui/Font/SourceHanSansCN-Heavy");
             }
             // A size of 0 means nothing was set in the Inspector, so the label's own size is used.
             if (fontSizeCN == 0)
             {
                 fontSizeCN = saveFontSize;
             }
-
-            fontCN = Resources.Load<Font>("ui/Font/SourceHanSansCN-Heavy");
         }
 
         // The current language is applied before subscribing, so the label is right from its first
@@ -77,7 +76,7 @@ public class Widget_LocalizationText : MonoBehaviour
     }
 
     /// <summary>
-    /// Empty strings, zero sizes and null fonts keep what is already shown.
+    /// Empty strings, zero sizes, null fonts and a clear Chinese colour keep what is already shown.
     /// </summary>
     private void ChangeLanguage(ELanguage lan)
     {
@@ -91,6 +90,8 @@ public class Widget_LocalizationText : MonoBehaviour
 
             if (saveFont != null)
                 text.font = saveFont;
+
+            text.color = saveFontColor;
         }
 
         if (lan == ELanguage.CN)
@@ -103,6 +104,9 @@ public class Widget_LocalizationText : MonoBehaviour
 
             if (fontCN != null)
                 text.font = fontCN;
+
+            if (fontColor.a > 0)
+                text.color = fontColor;
         }
     }
 

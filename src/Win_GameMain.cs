@@ -426,8 +426,9 @@ public class Win_GameMain : Window_Base_UGUI
             yield return null;
         }
 
-        // The panel is deactivated only after a closing fill, so it stays visible while opening.
-        if (start > end)
+        // The panel is deactivated only after a closing fill, and not once it has been reopened, so
+        // it stays visible while opening.
+        if (start > end && !curShareState)
         {
             getUIGameObject<Image>("share_root").SetActive(false);
         }

@@ -115,6 +115,7 @@ public class PartsTests
             ColorBlock colors = btn.GetComponent<Button>().colors;
             Assert.Equal(Color.red, colors.normalColor);
             Assert.Equal(ColorBlock.defaultColorBlock.highlightedColor, colors.highlightedColor);
+            Assert.Equal(ColorBlock.defaultColorBlock.selectedColor, colors.selectedColor);
             Assert.False(panel.activeSelf);
             Assert.Equal(new[] { t1, t2 }, probe.Group("pair"));
             Assert.True(g.Click("Parts/Probe/btn"));
@@ -137,10 +138,12 @@ public class PartsTests
             underButton.onClick.AddListener(() => clicks++);
             GameObject over = With<Image>("over", parts);
             over.AddComponent<UIClickPassThrough>();
+            // The tap lands on a graphic of the pass-through's own; the button beneath clicks once.
+            With<Text>("overLabel", over.transform);
             under.transform.localPosition = over.transform.localPosition = new Vector3(0, -300, 0);
             Device.Tap(200, 1200);
             Assert.Equal(new[] { "down", "up" }, recorder.Heard);
-            Assert.Equal(2, clicks);
+            Assert.Equal(1, clicks);
 
             GameObject slide = Ui("slide", parts, 300f, 0f);
             GameObject mover = With<Button>("mover", parts);

@@ -179,6 +179,7 @@ public class UiTests
             Assert.Same(settings, ui.ShowUI(UI_Path.Win_Settings));
             Assert.True(g.Shown("Win_Settings"));
             Assert.Same(settings, ui.Dic_GetTop());
+            Assert.False(ui.ShowUI(UI_Path.Win_ShareTip, null, true).gameObject.activeSelf);
 
             ui.CloseUI(settings);
             g.Wait(0.02f);

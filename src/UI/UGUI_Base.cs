@@ -528,8 +528,9 @@ namespace UI
                     {
                         cb.disabledColor = btn.colors.disabledColor;
                     }
-                    // A new ColorBlock starts zeroed, so the multiplier and fade duration are
-                    // copied over to keep their current values.
+                    // A new ColorBlock starts zeroed, so the selected colour, the multiplier and
+                    // the fade duration are copied over to keep their current values.
+                    cb.selectedColor = btn.colors.selectedColor;
                     cb.colorMultiplier = btn.colors.colorMultiplier;
                     cb.fadeDuration = btn.colors.fadeDuration;
                     btn.colors = cb;
@@ -731,8 +732,8 @@ namespace UI
                 {
                     Debug.LogError("Link：" + go.name + "没有group组件");
                 }
-                // A toggle with no group logs the error and then throws on this line.
-                ml.toggleGroup = comp.group.gameObject;
+                // A toggle with no group logs the error and relays its changes with no group.
+                ml.toggleGroup = comp.group == null ? null : comp.group.gameObject;
                 comp.onValueChanged.AddListener(ml.OnClickToggle);
             }
             else if (typeof(T) == typeof(Slider))
@@ -790,8 +791,8 @@ namespace UI
                         else
                         {
                             // A link object without the requested component is still stored, as
-                            // null, after logging. Helpers that find the key will then dereference
-                            // that null.
+                            // null, after logging, and gets no listener. Helpers that find the key
+                            // will then dereference that null.
                             T comp = go.GetComponent<T>();
                             if (comp == null)
                             {
@@ -802,7 +803,8 @@ namespace UI
 
                             // Listeners are attached only for the Button, Toggle, Slider and
                             // GameDropDown types. For the other types, addListener does nothing.
-                            addListener<T>(go);
+                            if (comp != null)
+                                addListener<T>(go);
                         }
                     }
                 }

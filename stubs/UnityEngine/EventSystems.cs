@@ -55,11 +55,6 @@ namespace UnityEngine.EventSystems
         void OnPointerUp(PointerEventData eventData);
     }
 
-    public interface ISubmitHandler : IEventSystemHandler
-    {
-        void OnSubmit(BaseEventData eventData);
-    }
-
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem)
@@ -99,9 +94,6 @@ namespace UnityEngine.EventSystems
 
         public static readonly EventFunction<IPointerUpHandler> pointerUpHandler =
             (h, d) => h.OnPointerUp(d as PointerEventData);
-
-        public static readonly EventFunction<ISubmitHandler> submitHandler =
-            (h, d) => h.OnSubmit(d);
 
         // Behaviours must be active and enabled to get events; other components always qualify.
         static bool ShouldSend(Component c)

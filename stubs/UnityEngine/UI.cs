@@ -187,6 +187,7 @@ namespace UnityEngine.UI
         public Color normalColor;
         public Color highlightedColor;
         public Color pressedColor;
+        public Color selectedColor;
         public Color disabledColor;
         public float colorMultiplier;
         public float fadeDuration;
@@ -199,6 +200,7 @@ namespace UnityEngine.UI
                 cb.normalColor = new Color(1f, 1f, 1f, 1f);
                 cb.highlightedColor = new Color(245f / 255f, 245f / 255f, 245f / 255f, 1f);
                 cb.pressedColor = new Color(200f / 255f, 200f / 255f, 200f / 255f, 1f);
+                cb.selectedColor = new Color(245f / 255f, 245f / 255f, 245f / 255f, 1f);
                 cb.disabledColor = new Color(200f / 255f, 200f / 255f, 200f / 255f, 128f / 255f);
                 cb.colorMultiplier = 1f;
                 cb.fadeDuration = 0.1f;
@@ -268,7 +270,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, IPointerClickHandler
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -283,23 +285,13 @@ namespace UnityEngine.UI
             set { m_OnClick = value; }
         }
 
-        void Press()
+        public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (!IsActive() || !IsInteractable())
             {
                 return;
             }
             m_OnClick.Invoke();
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            Press();
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            Press();
         }
     }
 
