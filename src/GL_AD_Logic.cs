@@ -30,16 +30,16 @@ public class GL_AD_Logic : Singleton<GL_AD_Logic>
         // Preloads go straight to GL_SDK with time 0 and leave the counters alone, so their
         // availability callbacks never auto-play. Rewarded sites are preloaded even for
         // subscribers.
-        PreloadAvailableAD("GameOverMulti");
-        PreloadAvailableAD("GoldenFish");
-        PreloadAvailableAD("Upgrade");
-        PreloadAvailableAD("OpenChest");
+        PreloadAvailableAD(GL_ConstData.AD_GameOverMulti);
+        PreloadAvailableAD(GL_ConstData.AD_GoldenFish);
+        PreloadAvailableAD(GL_ConstData.AD_Upgrade);
+        PreloadAvailableAD(GL_ConstData.AD_OpenChest);
         if (!Mono_Singleton<GL_CoreData>._instance._isSubscription)
         {
-            PreloadAvailableAD("Boom");
-            PreloadAvailableAD("Launch");
-            PreloadAvailableAD("Banner");
-            PreloadAvailableAD("Playing");
+            PreloadAvailableAD(GL_ConstData.AD_Boom);
+            PreloadAvailableAD(GL_ConstData.AD_Launch);
+            PreloadAvailableAD(GL_ConstData.AD_Banner);
+            PreloadAvailableAD(GL_ConstData.AD_Playing);
         }
     }
 
@@ -55,9 +55,9 @@ public class GL_AD_Logic : Singleton<GL_AD_Logic>
             {
                 Debug.LogError("~~~播放插屏");
                 long time = Mono_Singleton<GL_CoreData>._instance.Timestamp;
-                if (IsAvailableAD("Playing", time))
+                if (IsAvailableAD(GL_ConstData.AD_Playing, time))
                 {
-                    PlayAD("Playing", time);
+                    PlayAD(GL_ConstData.AD_Playing, time);
                 }
                 _num = 0;
             }
@@ -80,19 +80,19 @@ public class GL_AD_Logic : Singleton<GL_AD_Logic>
         Debug.LogError("~~~主动请求广告位是否有广告:" + ad + "  时间戳: " + time + " 结果: " + isAvailable);
         switch (ad)
         {
-            case "Boom":
+            case GL_ConstData.AD_Boom:
                 _bombNum += index;
                 break;
-            case "Playing":
+            case GL_ConstData.AD_Playing:
                 _playingNum += index;
                 break;
-            case "Launch":
+            case GL_ConstData.AD_Launch:
                 _launchNum += index;
                 break;
-            case "Banner":
+            case GL_ConstData.AD_Banner:
                 _bannerNum += index;
                 break;
-            case "GoldenFish":
+            case GL_ConstData.AD_GoldenFish:
                 _goldenFishNum += index;
                 break;
         }
@@ -105,19 +105,19 @@ public class GL_AD_Logic : Singleton<GL_AD_Logic>
         // again.
         switch (ad)
         {
-            case "Boom":
+            case GL_ConstData.AD_Boom:
                 _bombNum = 0;
                 break;
-            case "Playing":
+            case GL_ConstData.AD_Playing:
                 _playingNum = 0;
                 break;
-            case "Banner":
+            case GL_ConstData.AD_Banner:
                 _bannerNum = 0;
                 break;
-            case "Launch":
+            case GL_ConstData.AD_Launch:
                 _launchNum = 0;
                 break;
-            case "GoldenFish":
+            case GL_ConstData.AD_GoldenFish:
                 _goldenFishNum = 0;
                 break;
         }
@@ -139,7 +139,7 @@ public class GL_AD_Logic : Singleton<GL_AD_Logic>
     {
         // The payload must be JSON whose adSite and adReqTime fields match SJson.
         SJson sJson = JsonUtility.FromJson<SJson>(param);
-        if (sJson.adSite == "Boom")
+        if (sJson.adSite == GL_ConstData.AD_Boom)
         {
             // The counter is cleared even when the state isn't WaterUp, so a bomb ad that arrives
             // in any other state is dropped.
@@ -153,17 +153,17 @@ public class GL_AD_Logic : Singleton<GL_AD_Logic>
                 }
             }
         }
-        else if (sJson.adSite == "GameOverMulti")
+        else if (sJson.adSite == GL_ConstData.AD_GameOverMulti)
         {
             Mono_Singleton<GL_Game>._instance.SetLoadGameOverMulti(true);
         }
-        else if (sJson.adSite == "OfflineMulti")
+        else if (sJson.adSite == GL_ConstData.AD_OfflineMulti)
         {
             // The stored request time triggers the offline window in GL_Game.Update; a time of 0
             // would not.
             Mono_Singleton<GL_Game>._instance._isLoadOfflineEarningsAD = sJson.adReqTime;
         }
-        else if (sJson.adSite == "Playing")
+        else if (sJson.adSite == GL_ConstData.AD_Playing)
         {
             // Subscribers return before the counter is cleared, so their counter stays positive.
             if (Mono_Singleton<GL_CoreData>._instance._isSubscription)
@@ -180,7 +180,7 @@ public class GL_AD_Logic : Singleton<GL_AD_Logic>
                 }
             }
         }
-        else if (sJson.adSite == "Launch")
+        else if (sJson.adSite == GL_ConstData.AD_Launch)
         {
             if (Mono_Singleton<GL_CoreData>._instance._isSubscription)
             {
@@ -193,7 +193,7 @@ public class GL_AD_Logic : Singleton<GL_AD_Logic>
                 PlayAD(sJson.adSite, sJson.adReqTime);
             }
         }
-        else if (sJson.adSite == "Banner")
+        else if (sJson.adSite == GL_ConstData.AD_Banner)
         {
             if (Mono_Singleton<GL_CoreData>._instance._isSubscription)
             {
@@ -206,7 +206,7 @@ public class GL_AD_Logic : Singleton<GL_AD_Logic>
                 PlayAD(sJson.adSite, sJson.adReqTime);
             }
         }
-        else if (sJson.adSite == "GoldenFish")
+        else if (sJson.adSite == GL_ConstData.AD_GoldenFish)
         {
             if (_goldenFishNum > 0)
             {
@@ -242,29 +242,29 @@ public class GL_AD_Logic : Singleton<GL_AD_Logic>
         // Rewards: Boom gives 3 bombs, GameOverMulti gives ×8 coins, OfflineMulti gives ×4 offline
         // coins, and GoldenFish, Upgrade and OpenChest run their success handlers.
         SJson sJson = JsonUtility.FromJson<SJson>(param);
-        if (sJson.adSite == "Boom")
+        if (sJson.adSite == GL_ConstData.AD_Boom)
         {
             Mono_Singleton<GL_CoreData>._instance.AddBombNumber(3);
         }
-        else if (sJson.adSite == "GameOverMulti")
+        else if (sJson.adSite == GL_ConstData.AD_GameOverMulti)
         {
             Mono_Singleton<GL_Game>._instance.BonusSettlement_CallBack(8);
         }
-        else if (sJson.adSite == "OfflineMulti")
+        else if (sJson.adSite == GL_ConstData.AD_OfflineMulti)
         {
             Mono_Singleton<GL_Game>._instance.OfflineEarningsSucceed(4);
         }
-        else if (sJson.adSite == "GoldenFish")
+        else if (sJson.adSite == GL_ConstData.AD_GoldenFish)
         {
             Mono_Singleton<GL_Game>._instance.GoldenFishSucceed();
         }
-        else if (sJson.adSite == "Upgrade")
+        else if (sJson.adSite == GL_ConstData.AD_Upgrade)
         {
             Mono_Singleton<GL_CoreData>._instance.ADUpgradeSucceed();
             // The main window is shown again after an upgrade ad.
             UGUIManager.Instance.ShowUI(UI_Path.Win_GameMain);
         }
-        else if (sJson.adSite == "OpenChest")
+        else if (sJson.adSite == GL_ConstData.AD_OpenChest)
         {
             Mono_Singleton<GL_CoreData>._instance.ADOpenBoxSucceed();
         }

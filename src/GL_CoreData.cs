@@ -341,7 +341,7 @@ public class GL_CoreData : Mono_Singleton<GL_CoreData>
                     _theOfflineEarnings = maxMoney * 4;
                 }
 
-                Singleton<GL_AD_Logic>._instance.IsAvailableAD("OfflineMulti", Timestamp, 1);
+                Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_OfflineMulti, Timestamp, 1);
                 Mono_Singleton<GL_Game>._instance._isShowOfflineEarningsAD = true;
             }
         }
@@ -450,11 +450,11 @@ public class GL_CoreData : Mono_Singleton<GL_CoreData>
     public void RefreshUpgradeData()
     {
         _adUpgradeIndex = 0;
-        bool isFree = Singleton<GL_AD_Logic>._instance.IsAvailableAD("Upgrade", 0, 1);
+        bool isFree = Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_Upgrade, 0, 1);
         if (isFree == false)
             return;
-        float money = UnityEngine.Random.Range(0.0f, 1.0f);
-        if (money <= 0.6f)
+        float roll = UnityEngine.Random.Range(0.0f, 1.0f);
+        if (roll <= GL_ConstData.UpgradeProb)
         {
             // Offers only upgrades the player cannot yet afford. The rod also needs GetLengthMoney
             // below int.MaxValue.
@@ -519,7 +519,7 @@ public class GL_CoreData : Mono_Singleton<GL_CoreData>
         if(_data._boxTime > 0)
         {
             double time = _time.CalculateSeconds();
-            _uiShowBoxTime = (int)(_data._boxTime + 300 - time);
+            _uiShowBoxTime = (int)(_data._boxTime + GL_ConstData.BoxLife - time);
             // Once the countdown has elapsed, AllRefresh may spawn a box again.
             if( _uiShowBoxTime <= 0)
             {

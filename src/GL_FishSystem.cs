@@ -74,8 +74,8 @@ public class GL_FishSystem : MonoBehaviour
         if(Mono_Singleton<GL_CoreData>._instance._data._boxTime <= 0)
         {
             // A box spawns with a 60% chance, and only while no box countdown is running.
-            float middle = UnityEngine.Random.Range(0.0f, 1.0f);
-            if (middle <= 0.6f)
+            float roll = UnityEngine.Random.Range(0.0f, 1.0f);
+            if (roll <= GL_ConstData.BoxRefreshProb)
             {
                 // Depth is 75% to 95% of the real rod length below the surface; rod level 3 gives
                 // -22.5 to -28.5.
@@ -124,8 +124,8 @@ public class GL_FishSystem : MonoBehaviour
                 for (int i = 0; i < item._number; i++)
                 {
                     GL_Fish fish = CalculateFishProp(item._fishList);
-                    // Fish of type 0 are swapped for their golden prefab when one is set.
-                    if ((int)fish._fishType == 0 && fish._goldenFishPrefab != null)
+                    // Normal fish are swapped for their golden prefab when one is set.
+                    if (fish._fishType == EFishType.Normal && fish._goldenFishPrefab != null)
                         fish = fish._goldenFishPrefab;
 
                     int y = -UnityEngine.Random.Range(item._start, item._end);

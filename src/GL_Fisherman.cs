@@ -153,7 +153,7 @@ public class GL_Fisherman : MonoBehaviour
                 FishingState = EFishingState.Fishing;
             }
             //如果鱼线没到鱼的体积的长度，显示动画
-            if (FishingState == EFishingState.FishhookFalling_Water && _curFishRopeLength >= Mathf.Abs(-10f))
+            if (FishingState == EFishingState.FishhookFalling_Water && _curFishRopeLength >= Mathf.Abs(GL_ConstData.SurfacePosition))
             {
                 FishingState = EFishingState.FishhookFalling;
             }

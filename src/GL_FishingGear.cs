@@ -128,9 +128,9 @@ public class GL_FishingGear : MonoBehaviour
         _endPoint.y += dTime * _fishingSpeed;
         // The hook moves up at _fishingSpeed per second, and fishing ends at y -12. For example, a
         // speed of 2 from y -30 takes 9 s.
-        if (_endPoint.y >= -12)
+        if (_endPoint.y >= GL_ConstData.TakebackPosition)
         {
-            _endPoint.y = -12;
+            _endPoint.y = GL_ConstData.TakebackPosition;
             isMax = true;
         }
         _fishhook.transform.position = _endPoint;
@@ -172,7 +172,7 @@ public class GL_FishingGear : MonoBehaviour
 
         _fishhook.transform.position = _endPoint;
         //如果最后超过一定值，就隐藏
-        if (_endPoint.y > -10 && this.gameObject.activeInHierarchy)
+        if (_endPoint.y > GL_ConstData.SurfacePosition && this.gameObject.activeInHierarchy)
         {
             this.gameObject.SetActive(false);
             _bomb.OnHide();
@@ -188,7 +188,7 @@ public class GL_FishingGear : MonoBehaviour
     {
         // The rope is drawn from 10 units below the start point. If that point is not above the
         // hook, the previous rope positions are kept.
-        Vector3 st = new Vector3(_startPoint.x, _startPoint.y + -10f, _startPoint.z);//处理鱼线连接渔夫的线的下限,根据目前的鱼线的最大值
+        Vector3 st = new Vector3(_startPoint.x, _startPoint.y + GL_ConstData.SurfacePosition, _startPoint.z);//处理鱼线连接渔夫的线的下限,根据目前的鱼线的最大值
         if (st.y > _endPoint.y)
         {
             _lineRope.SetPosition(0, st);

@@ -102,9 +102,9 @@ public class GL_Game : Mono_Singleton<GL_Game>
         if (!_coreData._isSubscription)
         {
             long time = Mono_Singleton<GL_CoreData>._instance.Timestamp;
-            if (Singleton<GL_AD_Logic>._instance.IsAvailableAD("Launch", time))
+            if (Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_Launch, time))
             {
-                Singleton<GL_AD_Logic>._instance.PlayAD("Launch", time);
+                Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_Launch, time);
             }
         }
     }
@@ -125,9 +125,9 @@ public class GL_Game : Mono_Singleton<GL_Game>
             if (!_coreData._isSubscription)
             {
                 long time = Mono_Singleton<GL_CoreData>._instance.Timestamp;
-                if (Singleton<GL_AD_Logic>._instance.IsAvailableAD("Banner", time))
+                if (Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_Banner, time))
                 {
-                    Singleton<GL_AD_Logic>._instance.PlayAD("Banner", time);
+                    Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_Banner, time);
                 }
                 yield return new WaitForSeconds(20f);
             }
@@ -147,7 +147,7 @@ public class GL_Game : Mono_Singleton<GL_Game>
         _coreData._isSubscription = set;
         if (set)
         {
-            Singleton<GL_AD_Logic>._instance.ChangeSiteVisibility("Banner", false);
+            Singleton<GL_AD_Logic>._instance.ChangeSiteVisibility(GL_ConstData.AD_Banner, false);
         }
         else if (!Mono_Singleton<GL_CoreData>._instance._isFirstGame)
         {
@@ -435,7 +435,7 @@ public class GL_Game : Mono_Singleton<GL_Game>
         get
         {
             //距离不大于 -12f 时 不显示
-            if (_fisherman.CurFishRopeLength > -12f)
+            if (_fisherman.CurFishRopeLength > GL_ConstData.TakebackPosition)
             {
                 float length = _fisherman.CurFishRopeLength;
                 return (int)length;

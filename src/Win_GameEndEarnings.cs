@@ -34,7 +34,7 @@ public class Win_GameEndEarnings : Window_Base_UGUI
         _timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
         // Ad availability is checked once per refresh with the timestamp kept in _timestamp, and
         // the same timestamp is later passed to PlayAD.
-        bool re = Singleton<GL_AD_Logic>._instance.IsAvailableAD("GameOverMulti", _timestamp, 1);
+        bool re = Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_GameOverMulti, _timestamp, 1);
         Mono_Singleton<GL_Game>._instance.SetLoadGameOverMulti(re);
     }
     public override void update()
@@ -197,7 +197,7 @@ public class Win_GameEndEarnings : Window_Base_UGUI
             // cleared right after so a second tap cannot replay it.
             if (Mono_Singleton<GL_Game>._instance.IsGameOverMulti())
             {
-                Singleton<GL_AD_Logic>._instance.PlayAD("GameOverMulti", _timestamp);
+                Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_GameOverMulti, _timestamp);
                 Mono_Singleton<GL_Game>._instance.SetLoadGameOverMulti(false);
             }
             else

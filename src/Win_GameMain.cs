@@ -126,7 +126,7 @@ public class Win_GameMain : Window_Base_UGUI
                 case EButtonState.AD:
                     {
                         long _timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
-                        Singleton<GL_AD_Logic>._instance.PlayAD("Upgrade", _timestamp);
+                        Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_Upgrade, _timestamp);
                     }
                     break;
                 case EButtonState.Normal:
@@ -153,7 +153,7 @@ public class Win_GameMain : Window_Base_UGUI
                 case EButtonState.AD:
                     {
                         long _timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
-                        Singleton<GL_AD_Logic>._instance.PlayAD("Upgrade", _timestamp);
+                        Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_Upgrade, _timestamp);
                     }
                     break;
                 case EButtonState.Normal:
@@ -175,7 +175,7 @@ public class Win_GameMain : Window_Base_UGUI
                 case EButtonState.AD:
                     {
                         long _timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
-                        Singleton<GL_AD_Logic>._instance.PlayAD("Upgrade", _timestamp);
+                        Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_Upgrade, _timestamp);
                     }
                     break;
                 case EButtonState.Normal:
@@ -194,10 +194,10 @@ public class Win_GameMain : Window_Base_UGUI
             if (Mono_Singleton<GL_Game>._instance.IsNetwork)
             {
                 long _timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
-                bool ret = Singleton<GL_AD_Logic>._instance.IsAvailableAD("Boom", _timestamp, 1);
+                bool ret = Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_Boom, _timestamp, 1);
                 if (ret)
                 {
-                    Singleton<GL_AD_Logic>._instance.PlayAD("Boom", _timestamp);
+                    Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_Boom, _timestamp);
                 }
             }
             else {
@@ -211,10 +211,10 @@ public class Win_GameMain : Window_Base_UGUI
             if (!Mono_Singleton<GL_CoreData>._instance._isOpenGoldFish)
             {
                 long _timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
-                bool ret = Singleton<GL_AD_Logic>._instance.IsAvailableAD("GoldenFish", _timestamp, 1);
+                bool ret = Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_GoldenFish, _timestamp, 1);
                 if (ret)
                 {
-                    Singleton<GL_AD_Logic>._instance.PlayAD("GoldenFish", _timestamp);
+                    Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_GoldenFish, _timestamp);
                 }
                 Debug.Log("GOLDEN MODE !!!!");
             }

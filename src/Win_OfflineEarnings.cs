@@ -42,7 +42,7 @@ public class Win_OfflineEarnings : Window_Base_UGUI
         {
             if (Mono_Singleton<GL_Game>._instance.IsNetwork)
             {
-                Singleton<GL_AD_Logic>._instance.PlayAD("OfflineMulti", Mono_Singleton<GL_Game>._instance._isLoadOfflineEarningsAD);
+                Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_OfflineMulti, Mono_Singleton<GL_Game>._instance._isLoadOfflineEarningsAD);
                 // The loaded-ad flag is reset to 0 after passing it to PlayAD so the same loaded
                 // ad is not used twice.
                 Mono_Singleton<GL_Game>._instance._isLoadOfflineEarningsAD = 0;

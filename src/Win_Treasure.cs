@@ -15,7 +15,7 @@ public class Win_Treasure : Window_Base_UGUI
 
         // Availability here is checked with timestamp 0, while the click uses the current
         // timestamp.
-        bool ret = Singleton<GL_AD_Logic>._instance.IsAvailableAD("OpenChest", 0L, 1);
+        bool ret = Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_OpenChest, 0L, 1);
         setButtonInteractable("btn_unlock", ret);
 
     }
@@ -42,10 +42,10 @@ public class Win_Treasure : Window_Base_UGUI
         if ( go == getUIGameObject<Button>("btn_unlock"))
         {
             long _timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
-            bool ret = Singleton<GL_AD_Logic>._instance.IsAvailableAD("OpenChest", _timestamp, 1);
+            bool ret = Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_OpenChest, _timestamp, 1);
             if (ret)
             {
-                Singleton<GL_AD_Logic>._instance.PlayAD("OpenChest", _timestamp);
+                Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_OpenChest, _timestamp);
             }
             
             // The window closes after tapping unlock even when no ad was available.

@@ -226,7 +226,7 @@ public class AdTests
             g.Wait(0.1f);
             Assert.True(g.Click("Win_Main/btn_box"));
             Assert.True(g.Shown("Win_Treasure"));
-            Game.Save._boxTime -= 300;
+            Game.Save._boxTime -= GL_ConstData.BoxLife;
             g.Wait(0.1f);
             Assert.False(g.Shown("Win_Treasure"));
             Assert.False(g.Shown("Win_Main/btn_box"));
