@@ -26,7 +26,7 @@ public class GL_ConsoleOrder : MonoBehaviour
     private string _money;
     private string _length;
     private string _strength;
-    private string _earnngs;
+    private string _earnings;
     private string _bomb;
 
     [Header("时间缩放,变化系数")]
@@ -55,13 +55,13 @@ public class GL_ConsoleOrder : MonoBehaviour
 
     private Rect inputPosition = new Rect(10f, Screen.height - 150f, 200f, 30f);
     private Rect showPosition = new Rect(10f, Screen.height / 2f, 200f, Screen.height / 2f - 140f);
-    private Rect tipsPositon = new Rect(Screen.width - 100, -160f, 50f, 200f);
-    private Rect leftTipsPositon = new Rect(10f, 10f, 100f, Screen.height / 2f);
+    private Rect tipsPosition = new Rect(Screen.width - 100, -160f, 50f, 200f);
+    private Rect leftTipsPosition = new Rect(10f, 10f, 100f, Screen.height / 2f);
     /// <summary>
-    /// rightTipsPositon is only set here, so the right-hand controls keep the screen width from
+    /// rightTipsPosition is only set here, so the right-hand controls keep the screen width from
     /// when the component was created. The other rects are rebuilt every draw.
     /// </summary>
-    private Rect rightTipsPositon = new Rect(Screen.width - 80, 10f, 60f, 25f);
+    private Rect rightTipsPosition = new Rect(Screen.width - 80, 10f, 60f, 25f);
 
     public GL_ConsoleOrderManage OrderManager
     {
@@ -163,7 +163,7 @@ public class GL_ConsoleOrder : MonoBehaviour
 
         inputPosition = new Rect(10, Screen.height - 100, 200, 30);
         showPosition = new Rect(10, Screen.height / 2, 200, Screen.height / 2 - 90);
-        tipsPositon = new Rect(Screen.width - 250, 20, 240, 400);
+        tipsPosition = new Rect(Screen.width - 250, 20, 240, 400);
 
         //输入框
         GUI.SetNextControlName("InputBox");
@@ -171,13 +171,13 @@ public class GL_ConsoleOrder : MonoBehaviour
         //发送过的文本显示在一坨区域
         GUI.Label(showPosition, showBox, textStyle);
         //tips 显示
-        GUI.Label(tipsPositon, tipsBox, tipsBoxStyle);
+        GUI.Label(tipsPosition, tipsBox, tipsBoxStyle);
 
 
         float y = 10f;
 
         #region 右上角按钮
-        if (GUI.Button(new Rect(rightTipsPositon.x, y, rightTipsPositon.width, rightTipsPositon.height), "保存"))
+        if (GUI.Button(new Rect(rightTipsPosition.x, y, rightTipsPosition.width, rightTipsPosition.height), "保存"))
         {
             SerializableData data = new SerializableData();
             // An empty or never-edited field is saved as 0. Text that is not an integer makes int.Parse
@@ -185,20 +185,20 @@ public class GL_ConsoleOrder : MonoBehaviour
             data._totalMoney = int.Parse(!string.IsNullOrEmpty(_money) ? _money : "0");
             data._fishingRodLength = int.Parse(!string.IsNullOrEmpty(_length) ? _length : "0");
             data._fishhookMaxValue = int.Parse(!string.IsNullOrEmpty(_strength) ? _strength : "0");
-            data._offlineEarnings = int.Parse(!string.IsNullOrEmpty(_earnngs) ? _earnngs : "0");
+            data._offlineEarnings = int.Parse(!string.IsNullOrEmpty(_earnings) ? _earnings : "0");
             data._bombNumber = int.Parse(!string.IsNullOrEmpty(_bomb) ? _bomb : "0");
 
             GL_Game._instance.RefreshAllData(data);
         }
         y += 50;
         // Both labels are the same. The button refreshes upgrade data and shows the main window.
-        if (GUI.Button(new Rect(rightTipsPositon.x, y, rightTipsPositon.width, rightTipsPositon.height), isOpen ? "爆炸" : "爆炸"))
+        if (GUI.Button(new Rect(rightTipsPosition.x, y, rightTipsPosition.width, rightTipsPosition.height), isOpen ? "爆炸" : "爆炸"))
         {
             GL_CoreData._instance.RefreshUpgradeData();
             UGUIManager.Instance.ShowUI(UI_Path.Win_GameMain);
         }
         y += 50;
-        if (GUI.Button(new Rect(rightTipsPositon.x, y, rightTipsPositon.width, rightTipsPositon.height), isTest ? "暂停" : "恢复"))
+        if (GUI.Button(new Rect(rightTipsPosition.x, y, rightTipsPosition.width, rightTipsPosition.height), isTest ? "暂停" : "恢复"))
         {
 
         }
@@ -206,11 +206,11 @@ public class GL_ConsoleOrder : MonoBehaviour
 
         // The data fields sit 60 pixels left of the buttons, 50 pixels apart, in the order money,
         // length, strength, earnings, bomb.
-        _money = GUI.TextField(new Rect(rightTipsPositon.x - 60, 10, 50f, 30f), _money);
-        _length = GUI.TextField(new Rect(rightTipsPositon.x - 60, 60, 50f, 30f), _length);
-        _strength = GUI.TextField(new Rect(rightTipsPositon.x - 60, 110, 50f, 30f), _strength);
-        _earnngs = GUI.TextField(new Rect(rightTipsPositon.x - 60, 160, 50f, 30f), _earnngs);
-        _bomb = GUI.TextField(new Rect(rightTipsPositon.x - 60, 210, 50f, 30f), _bomb);
+        _money = GUI.TextField(new Rect(rightTipsPosition.x - 60, 10, 50f, 30f), _money);
+        _length = GUI.TextField(new Rect(rightTipsPosition.x - 60, 60, 50f, 30f), _length);
+        _strength = GUI.TextField(new Rect(rightTipsPosition.x - 60, 110, 50f, 30f), _strength);
+        _earnings = GUI.TextField(new Rect(rightTipsPosition.x - 60, 160, 50f, 30f), _earnings);
+        _bomb = GUI.TextField(new Rect(rightTipsPosition.x - 60, 210, 50f, 30f), _bomb);
 
         #endregion
 

@@ -34,11 +34,11 @@ public class GL_ConstData
     /// <summary>
     /// 最新下载地址
     /// </summary>
-    private const string gameUrL = "https://play.google.com/store/apps/details?id=com.superfishing.master.boom.free.game";
+    private const string gameUrl = "https://play.google.com/store/apps/details?id=com.superfishing.master.boom.free.game";
 
     public static string GetGameURL()
     {
-        return gameUrL;
+        return gameUrl;
     }
     #endregion
 

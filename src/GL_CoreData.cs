@@ -281,9 +281,9 @@ public class GL_CoreData : Mono_Singleton<GL_CoreData>
     //计算离线收益价格
     private int CalculatePrice_Earnings(int grade)
     {
-        int AIntID = CalculatePrice(grade);
+        int price = CalculatePrice(grade);
         // Example: grade 3 has price 95, and 0.0932 * 95^0.7776 ≈ 3.2 rounds to 3.
-        float money = 0.0932f * Mathf.Pow(AIntID, 0.7776f) + 0.5f;
+        float money = 0.0932f * Mathf.Pow(price, 0.7776f) + 0.5f;
 
         return (int)money;
     }

@@ -94,7 +94,7 @@ public class GL_Fish : MonoBehaviour
     }
 
     /// <summary>重生 鱼 回调</summary>
-    public void RebirthFish(Vector3 pos, int v)
+    public void RebirthFish(Vector3 pos, int forward)
     {
         FishState = EFishState.Live;
         gameObject.SetActive(true);
@@ -108,10 +108,10 @@ public class GL_Fish : MonoBehaviour
         transform.eulerAngles = Vector3.zero;
         transform.localScale = Vector3.one * 0.75f;
         _initialY = pos.y;
-        // v is cast straight to the enum. Values other than Left or Right change neither scale nor
+        // forward is cast straight to the enum. Values other than Left or Right change neither scale nor
         // direction. The facing is reset first, so a fish reborn with its old facing is scaled again.
         _fishForward = EFishForward.None;
-        FishForward = (EFishForward)v;
+        FishForward = (EFishForward)forward;
 
         //进入时瞬间调整到第一帧同时停止下一帧的动画， 防止屏幕内有吃食动画的鱼同时进行吃食
         if (_fishType == EFishType.Bad)

@@ -274,16 +274,16 @@ public class GL_Fisherman : MonoBehaviour
     /// <summary>
     /// 吃鱼：好鱼先死
     /// </summary>
-    public void EatFish(float _badRatio)
+    public void EatFish(float badRatio)
     {
         //若有金鱼先吃金鱼，然后吃好鱼
         if(0 < _goldFishs.Count)
         {
-            EatLogic(_goldFishs, _badRatio);
+            EatLogic(_goldFishs, badRatio);
         }
         else if (0 < _goodFishs.Count)
         {
-            EatLogic(_goodFishs, _badRatio);
+            EatLogic(_goodFishs, badRatio);
         }
     }
 
@@ -291,21 +291,21 @@ public class GL_Fisherman : MonoBehaviour
     /// 临时的
     /// </summary>
     /// <param name="fishs"></param>
-    void EatLogic(List<GL_Fish> fishs,float _badRatio)
+    void EatLogic(List<GL_Fish> fishs,float badRatio)
     {
-        var _beisorceSource = GL_CoreData._instance.PlayAudio(EAudioType.Bite);
+        var biteSource = GL_CoreData._instance.PlayAudio(EAudioType.Bite);
         // The source is kept so Bomb and settlement can destroy a bite sound that is still
         // playing.
-        _biteSource.Add(_beisorceSource);
+        _biteSource.Add(biteSource);
 
 
         //吃鱼逻辑：判断好鱼吃完后，开始啃坏鱼的逻辑，直到啃完或者抓到金鱼停止啃鱼。并修改表现
-        bool isBeEatOk = fishs[0].IsBeEaten(ref  _badRatio);
-        var itme = (int)_badRatio;
+        bool isEatenUp = fishs[0].IsBeEaten(ref  badRatio);
+        var eatenMoney = (int)badRatio;
         //发送事件
-        UGUIManager.Instance.Foreign.View_BadFishEaten(itme);
+        UGUIManager.Instance.Foreign.View_BadFishEaten(eatenMoney);
         
-        if (isBeEatOk) //吃完了
+        if (isEatenUp) //吃完了
         {
             // Only the front fish of the list is affected by each call.
             fishs[0].OnHide();

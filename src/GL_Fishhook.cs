@@ -37,11 +37,11 @@ public class GL_Fishhook : MonoBehaviour {
         {
             // The collider belongs to a child object, so the fish component is looked up on its
             // parent.
-            GL_Fish _fish = collision.transform.parent.GetComponent<GL_Fish>();
+            GL_Fish fish = collision.transform.parent.GetComponent<GL_Fish>();
             //有鱼,且鱼没死,调用主类的方法
-            if (_fish != null && _fish.IsCaught())
+            if (fish != null && fish.IsCaught())
             {
-                GL_Game._instance.CatchOnefish(_fish);
+                GL_Game._instance.CatchOnefish(fish);
             }
         }
 

@@ -270,9 +270,9 @@ public class GL_Game : Mono_Singleton<GL_Game>
     }
 
     /// <summary>吃鱼 (回调)</summary>
-    public void EatFish(float _badRatio)
+    public void EatFish(float badRatio)
     {
-        _fisherman.EatFish(_badRatio);
+        _fisherman.EatFish(badRatio);
     }
 
     /// <summary>使用炸弹 时 (回调)</summary>
@@ -380,7 +380,7 @@ public class GL_Game : Mono_Singleton<GL_Game>
         }
     }
     /// <summary>离线金币数量</summary>
-    public int EarnngsValue
+    public int EarningsValue
     {
         get
         {

@@ -138,7 +138,7 @@ public class GL_SDK : Mono_Singleton<GL_SDK>
         Debug.LogError("~~~视频播放完成后调用: " + param);
     }
 
-    public void Sahare_Twitter()
+    public void Share_Twitter()
     {
         Mono_Singleton<GL_CoreData>._instance.ShareAward();
         if (_javaObject_Unity != null)
@@ -147,7 +147,7 @@ public class GL_SDK : Mono_Singleton<GL_SDK>
         }
     }
 
-    public void Sahare_Facebook()
+    public void Share_Facebook()
     {
         Mono_Singleton<GL_CoreData>._instance.ShareAward();
         if (_javaObject_Unity != null)
@@ -156,7 +156,7 @@ public class GL_SDK : Mono_Singleton<GL_SDK>
         }
     }
 
-    public void Sahare_System()
+    public void Share_System()
     {
         Mono_Singleton<GL_CoreData>._instance.ShareAward();
         if (_javaObject_Unity != null)

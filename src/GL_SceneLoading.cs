@@ -18,7 +18,7 @@ public class GL_SceneLoading : MonoBehaviour
 
     public Texture2D[] animations;
 
-    private int nowFram = 0;
+    private int nowFrame = 0;
     
     private AsyncOperation async;
 
@@ -63,7 +63,7 @@ public class GL_SceneLoading : MonoBehaviour
     void DrawAnimation(Texture2D[] tex)
     {
         time += Time.deltaTime;
-        nowFram = (int)(time * fps) % tex.Length;
-        GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), tex[nowFram]);
+        nowFrame = (int)(time * fps) % tex.Length;
+        GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), tex[nowFrame]);
     }
 }

@@ -18,10 +18,10 @@ public class ReverseMask : Image
             m_ShouldRecalculateStencil = false;
         }
 
-        Mask hole = GetComponent<Mask>();
+        Mask mask = GetComponent<Mask>();
         if (m_StencilValue > 0)
         {
-            if ( hole == null || !hole.IsActive())
+            if ( mask == null || !mask.IsActive())
             {
                 // For example, depth 1 gives a reference and read mask of 1.
                 var maskMat = StencilMaterial.Add(toUse, (1 << m_StencilValue) - 1, StencilOp.Keep, CompareFunction.Equal, ColorWriteMask.All, (1 << m_StencilValue) - 1, 0);

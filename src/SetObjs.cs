@@ -36,8 +36,8 @@ public class SetObjs : MonoBehaviour
 
             // The int Random.Range excludes its maximum, so every entry can be picked. listRes
             // must not be empty.
-            int sprCount = Random.Range(0, listRes.Count);
-            Sprite spr = Instantiate<Sprite>(listRes[sprCount]);
+            int sprIndex = Random.Range(0, listRes.Count);
+            Sprite spr = Instantiate<Sprite>(listRes[sprIndex]);
             var obj = new GameObject("bg_" + i);
             obj.AddComponent<SpriteRenderer>().sprite = spr;
             // Position is in world space. SetParent keeps the world position by default.

@@ -85,15 +85,15 @@ public class UGUIManager : MonoBehaviour
     /// </summary>
     public Window_Base_UGUI Dic_GetTop()
     {
-        int top = 0;
+        int topValue = 0;
         Window_Base_UGUI ui = null;
         foreach (Window_Base_UGUI item in _dic.Keys)
         {
             if (item == eternityUI)
                 continue;
-            if (_dic[item] > top)
+            if (_dic[item] > topValue)
             {
-                top = _dic[item];
+                topValue = _dic[item];
                 ui = item;
             }
         }
@@ -197,15 +197,15 @@ public class UGUIManager : MonoBehaviour
             
             if (uiroot  == null)
             {
-                GameObject uirootption = Resources.Load(UGUIData.uiroot_path) as GameObject;
+                GameObject uirootPrefab = Resources.Load(UGUIData.uiroot_path) as GameObject;
                 
-                if (uirootption == null)
+                if (uirootPrefab == null)
                 {
                     Debug.LogError("没有找到uiroot:(当前路径)    " + UGUIData.uiroot_path);
                     return null;
                 }
 
-                uiroot = Instantiate(uirootption);
+                uiroot = Instantiate(uirootPrefab);
                 
             }
             
@@ -343,16 +343,16 @@ public class UGUIManager : MonoBehaviour
         }
         foreach (Window_Base_UGUI ui in new List<Window_Base_UGUI>(_dic.Keys))
         {
-            bool flag = true;
+            bool shouldClose = true;
             for (int i = 0; i < lst_winds.Count; i++)
             {
                 if (lst_winds[i] == ui)
                 {
-                    flag = false;
+                    shouldClose = false;
                     break;
                 }
             }
-            if (flag)
+            if (shouldClose)
             {
                 CloseUI(ui);
             }
@@ -488,24 +488,24 @@ public class UGUIManager : MonoBehaviour
         t.localRotation = Quaternion.identity;
         t.localScale = Vector3.one;
 
-        Window_Base_UGUI ui_skyitiral = go.GetComponent<Window_Base_UGUI>();
+        Window_Base_UGUI ui = go.GetComponent<Window_Base_UGUI>();
         go.name = go.name.Replace("(Clone)", string.Empty);
-        if (ui_skyitiral == null)
+        if (ui == null)
         {
             Debug.LogErrorFormat("{0} 必须挂一个Window_Base的组件", go.name);
         }
 
-        UIUtils.addCanvas(ui_skyitiral);
+        UIUtils.addCanvas(ui);
 
         // The window is registered before InitData runs, so InitData can already find it by name.
-        Dic_Add(ui_skyitiral);
+        Dic_Add(ui);
         if (isHide)
         {
-            ui_skyitiral.Hide();
-            Dic_Hide(ui_skyitiral);
-            return ui_skyitiral;
+            ui.Hide();
+            Dic_Hide(ui);
+            return ui;
         }
-        ui_skyitiral.InitData(initdata);
-        return ui_skyitiral;
+        ui.InitData(initdata);
+        return ui;
     }
 }

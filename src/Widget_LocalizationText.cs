@@ -71,8 +71,8 @@ public class Widget_LocalizationText : MonoBehaviour
     /// </summary>
     public void Event_ChangeLanguage(EventParam param)
     {
-        EventParam<ELanguage> param2 = param as EventParam<ELanguage>;
-        ChangeLanguage(param2._param);
+        EventParam<ELanguage> languageParam = param as EventParam<ELanguage>;
+        ChangeLanguage(languageParam._param);
     }
 
     /// <summary>

@@ -100,7 +100,7 @@ public class Win_Game : Window_Base_UGUI
         gold.transform.rotation = Quaternion.identity;
         gold.transform.localScale = Vector3.one;
 
-        string goldName = string.Empty;
+        string goldSuffix = string.Empty;
         Text goldText = gold.GetComponent<Text>();
         if (isBadFish)
         {
@@ -113,14 +113,14 @@ public class Win_Game : Window_Base_UGUI
                 case EFishType.Normal:
                     break;
                 case EFishType.Golden:
-                    goldName = "\nRARE!";
+                    goldSuffix = "\nRARE!";
                     break;
                 case EFishType.Bad:
-                    goldName = "\nWARNING!";
+                    goldSuffix = "\nWARNING!";
                     break;
                
             }
-            goldText.text = "+$" + value + goldName;
+            goldText.text = "+$" + value + goldSuffix;
         }
 
         if (fishType == EFishType.Bad)

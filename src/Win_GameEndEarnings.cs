@@ -34,8 +34,8 @@ public class Win_GameEndEarnings : Window_Base_UGUI
         _timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
         // Ad availability is checked once per refresh with the timestamp kept in _timestamp, and
         // the same timestamp is later passed to PlayAD.
-        bool re = Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_GameOverMulti, _timestamp, 1);
-        Mono_Singleton<GL_Game>._instance.SetLoadGameOverMulti(re);
+        bool isAvailable = Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_GameOverMulti, _timestamp, 1);
+        Mono_Singleton<GL_Game>._instance.SetLoadGameOverMulti(isAvailable);
     }
     public override void update()
     {
@@ -259,10 +259,10 @@ public class Win_GameEndEarnings : Window_Base_UGUI
         {
             dur += Time.deltaTime;
             float value = Mathf.Lerp(alpha_start, alpha_end, dur / alpha_time);
-            Text textCol = root.GetComponent<Text>();
-            if (textCol != null)
+            Text text = root.GetComponent<Text>();
+            if (text != null)
             {
-                textCol.color = new Color(textCol.color.r, textCol.color.g, textCol.color.b, value);
+                text.color = new Color(text.color.r, text.color.g, text.color.b, value);
             }
 
             yield return null;

@@ -125,8 +125,8 @@ public class Win_GameMain : Window_Base_UGUI
             {
                 case EButtonState.AD:
                     {
-                        long _timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
-                        Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_Upgrade, _timestamp);
+                        long timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
+                        Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_Upgrade, timestamp);
                     }
                     break;
                 case EButtonState.Normal:
@@ -152,8 +152,8 @@ public class Win_GameMain : Window_Base_UGUI
             {
                 case EButtonState.AD:
                     {
-                        long _timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
-                        Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_Upgrade, _timestamp);
+                        long timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
+                        Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_Upgrade, timestamp);
                     }
                     break;
                 case EButtonState.Normal:
@@ -174,8 +174,8 @@ public class Win_GameMain : Window_Base_UGUI
             {
                 case EButtonState.AD:
                     {
-                        long _timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
-                        Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_Upgrade, _timestamp);
+                        long timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
+                        Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_Upgrade, timestamp);
                     }
                     break;
                 case EButtonState.Normal:
@@ -193,11 +193,11 @@ public class Win_GameMain : Window_Base_UGUI
             // Bomb ads require a network; without it the network error window opens instead.
             if (Mono_Singleton<GL_Game>._instance.IsNetwork)
             {
-                long _timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
-                bool ret = Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_Boom, _timestamp, 1);
+                long timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
+                bool ret = Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_Boom, timestamp, 1);
                 if (ret)
                 {
-                    Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_Boom, _timestamp);
+                    Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_Boom, timestamp);
                 }
             }
             else {
@@ -210,26 +210,26 @@ public class Win_GameMain : Window_Base_UGUI
             // Golden mode can only be started while it is not already on.
             if (!Mono_Singleton<GL_CoreData>._instance._isOpenGoldFish)
             {
-                long _timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
-                bool ret = Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_GoldenFish, _timestamp, 1);
+                long timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
+                bool ret = Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_GoldenFish, timestamp, 1);
                 if (ret)
                 {
-                    Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_GoldenFish, _timestamp);
+                    Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_GoldenFish, timestamp);
                 }
                 Debug.Log("GOLDEN MODE !!!!");
             }
         }
         else if (go == getUIGameObject<Button>("btn_facebook"))
         {
-            Mono_Singleton<GL_SDK>._instance.Sahare_Facebook();
+            Mono_Singleton<GL_SDK>._instance.Share_Facebook();
         }
         else if (go == getUIGameObject<Button>("btn_twitter"))
         {
-            Mono_Singleton<GL_SDK>._instance.Sahare_Twitter();
+            Mono_Singleton<GL_SDK>._instance.Share_Twitter();
         }
         else if (go == getUIGameObject<Button>("btn_more"))
         {
-            Mono_Singleton<GL_SDK>._instance.Sahare_System();
+            Mono_Singleton<GL_SDK>._instance.Share_System();
         }
         else if (go == getUIGameObject<Button>("obj_vip"))
         {
@@ -297,10 +297,10 @@ public class Win_GameMain : Window_Base_UGUI
             minstr = "/分钟";
         }
         
-        setText("text_OE_cur", "+$" + Mono_Singleton<GL_Game>._instance.EarnngsValue + minstr);
+        setText("text_OE_cur", "+$" + Mono_Singleton<GL_Game>._instance.EarningsValue + minstr);
 
-        int OfflineEarnings = Mono_Singleton<GL_Game>._instance.GetOfflineEarnings();
-        setText("text_OE_next", "$" + OfflineEarnings);
+        int offlineEarningsMoney = Mono_Singleton<GL_Game>._instance.GetOfflineEarnings();
+        setText("text_OE_next", "$" + offlineEarningsMoney);
 
         setButtonInteractable("btn_OE", state == EButtonState.Gray ? false : true);
 
@@ -334,8 +334,8 @@ public class Win_GameMain : Window_Base_UGUI
         }
         setText("text_str_cur", Mono_Singleton<GL_Game>._instance.StrengthValue + fishStr);
 
-        int upperlimit = Mono_Singleton<GL_Game>._instance.GetStrengthMoney();
-        setText("text_str_next", "$" + upperlimit);
+        int strengthMoney = Mono_Singleton<GL_Game>._instance.GetStrengthMoney();
+        setText("text_str_next", "$" + strengthMoney);
 
         setButtonInteractable("btn_strength", state == EButtonState.Gray ? false : true);
 

@@ -47,11 +47,11 @@ public class Win_Setting : Window_Base_UGUI
         }
         else if (go == getUIGameObject<Button>("btn_facebook"))
         {
-            Mono_Singleton<GL_SDK>._instance.Sahare_Facebook();
+            Mono_Singleton<GL_SDK>._instance.Share_Facebook();
         }
         else if (go == getUIGameObject<Button>("btn_twitter"))
         {
-            Mono_Singleton<GL_SDK>._instance.Sahare_Twitter();
+            Mono_Singleton<GL_SDK>._instance.Share_Twitter();
         }
         else if (go == getUIGameObject<Button>("btn_noAD"))
         {

@@ -10,8 +10,8 @@ public class Win_Treasure : Window_Base_UGUI
 
     public override void Refresh()
     {
-        int _reward = Mono_Singleton<GL_CoreData>._instance._data._boxPrice;
-        setText("t_reward", _reward.ToString() );
+        int reward = Mono_Singleton<GL_CoreData>._instance._data._boxPrice;
+        setText("t_reward", reward.ToString() );
 
         // Availability here is checked with timestamp 0, while the click uses the current
         // timestamp.
@@ -41,11 +41,11 @@ public class Win_Treasure : Window_Base_UGUI
     {
         if ( go == getUIGameObject<Button>("btn_unlock"))
         {
-            long _timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
-            bool ret = Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_OpenChest, _timestamp, 1);
+            long timestamp = Mono_Singleton<GL_CoreData>._instance.Timestamp;
+            bool ret = Singleton<GL_AD_Logic>._instance.IsAvailableAD(GL_ConstData.AD_OpenChest, timestamp, 1);
             if (ret)
             {
-                Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_OpenChest, _timestamp);
+                Singleton<GL_AD_Logic>._instance.PlayAD(GL_ConstData.AD_OpenChest, timestamp);
             }
             
             // The window closes after tapping unlock even when no ad was available.

@@ -27,10 +27,10 @@ public class ZZ_NumChange : MonoBehaviour
         _curNum = int.Parse(num.text);
         _fromNum = _curNum;
         _toNum = endNum;
-        int _totalNum = _toNum - _fromNum;
+        int totalNum = _toNum - _fromNum;
         // NumRoll adds _speed once per frame, so _duration counts frames. For example, rolling 100
         // to 40 with _duration 30 gives -2 per frame.
-        _speed = (_totalNum) / _duration;
+        _speed = (totalNum) / _duration;
     }
 
     IEnumerator NumRoll(float curNum)

@@ -179,15 +179,15 @@ namespace UI
         }
         protected GameObject[] getGameObjectList(string name)
         {
-            GameObject[] names = null;
+            GameObject[] objs = null;
             // The links are checked in the order GetComponents returned them, and the first one
             // holding an array for the name wins.
             foreach (UILink link in linkList)
             {
-                names = link.GetArray(name);
-                if (names != null)
+                objs = link.GetArray(name);
+                if (objs != null)
                 {
-                    return names;
+                    return objs;
                 }
             }
             return null;
@@ -267,14 +267,14 @@ namespace UI
             return time;
         }
 
-        protected void setText(string label, int str)
+        protected void setText(string label, int value)
         {
-            setText(label, str.ToString());
+            setText(label, value.ToString());
         }
 
-        protected void setText(string label, long str)
+        protected void setText(string label, long value)
         {
-            setText(label, str.ToString());
+            setText(label, value.ToString());
         }
 
         /// <summary>

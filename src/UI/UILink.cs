@@ -26,15 +26,15 @@ namespace UI
         public ArrayData[] arrLinks;
 
         /// <summary>
-        /// Returns the first entry whose name equals v, or null when none match. An entry with a
+        /// Returns the first entry whose name equals linkName, or null when none match. An entry with a
         /// null name throws.
         /// </summary>
-        internal GameObject Get(string v)
+        internal GameObject Get(string linkName)
         {
             for (int i = 0; i < Links.Length; i++)
             {
                 Data obj= Links[i];
-                if (obj.name.Equals(v))
+                if (obj.name.Equals(linkName))
                 {
                     return obj.linkObj;
                 }
@@ -48,12 +48,12 @@ namespace UI
         /// Same lookup over arrLinks. It returns the stored array itself, so changes to it affect
         /// this component.
         /// </summary>
-        internal GameObject[] GetArray(string v)
+        internal GameObject[] GetArray(string linkName)
         {
             for (int i = 0; i < arrLinks.Length; i++)
             {
                 ArrayData obj = arrLinks[i];
-                if (obj.name.Equals(v))
+                if (obj.name.Equals(linkName))
                 {
                     return obj.linkObjs;
                 }
