@@ -56,7 +56,7 @@ public class GL_AudioPlayback : Mono_Singleton<GL_AudioPlayback>
         // emitter must not be null, because its position is read here.
         soundGameObject.transform.position = emitter.position;
         soundGameObject.transform.parent = emitter;
-        AudioSource audioSource = soundGameObject.AddComponent<AudioSource>() as AudioSource;
+        AudioSource audioSource = soundGameObject.AddComponent<AudioSource>();
         audioSource.clip = clip;
 
         audioSource.volume = volume;

@@ -241,9 +241,8 @@ public class GL_ConsoleOrder : MonoBehaviour
         {
             return;
         }
-        bool isSuccess = true;
         //发送单个命令
-        isSuccess = orderManager.ReceiveOrderSingle(inputBox);
+        bool isSuccess = orderManager.ReceiveOrderSingle(inputBox);
 
         // Each sent command is logged with its result as True or False.
         showBox += inputBox + " 发送" + isSuccess + "\n";

@@ -40,7 +40,6 @@ public class GL_Game : Mono_Singleton<GL_Game>
 
 
     /// <summary>初始化</summary>
-    [HideInInspector]
     void Start()
     {
         Debug.LogError("~~~游戏主进程初始化");
@@ -81,7 +80,7 @@ public class GL_Game : Mono_Singleton<GL_Game>
             {
                 UGUIManager.Instance.ShowUI(UI_Path.Win_UserPolicy);
             }
-            else if (_gameVersions == EGameVersions.Chinese)
+            else
             {
                 UGUIManager.Instance.ShowUI(UI_Path.Win_Tutorial);
             }
@@ -437,8 +436,7 @@ public class GL_Game : Mono_Singleton<GL_Game>
             //距离不大于 -12f 时 不显示
             if (_fisherman.CurFishRopeLength > GL_ConstData.TakebackPosition)
             {
-                float length = _fisherman.CurFishRopeLength;
-                return (int)length;
+                return (int)_fisherman.CurFishRopeLength;
             }
             return 0;
         }

@@ -15,7 +15,7 @@ public class SerializableData
     /// <summary>
     /// Minutes from GL_Time.RecordMinute, compared on load to pay offline earnings.
     /// </summary>
-    public double _recordMinute = 0.0f;                     //记录分钟
+    public double _recordMinute = 0.0;                     //记录分钟
     public int _badFishBiteHookNum = 0;                     //鱼钩被怪鱼咬走数量
     /// <summary>
     /// Box countdown start in seconds; -1 or 0 means none is running.

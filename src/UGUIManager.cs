@@ -394,7 +394,7 @@ public class UGUIManager : MonoBehaviour
                 Debug.LogErrorFormat("缺少资源：{0}", assetname);
                 return null;
             }
-            GameObject go = (GameObject)GameObject.Instantiate(gobj);
+            GameObject go = GameObject.Instantiate(gobj);
 
             Transform t = go.transform;
 

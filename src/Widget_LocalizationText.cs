@@ -33,7 +33,7 @@ public class Widget_LocalizationText : MonoBehaviour
     {
         if (text == null)
         {
-            text = base.GetComponent<Text>();
+            text = GetComponent<Text>();
             saveStr = text.text;
             saveFont = text.font;
             saveFontSize = text.fontSize;

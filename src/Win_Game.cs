@@ -21,13 +21,11 @@ public class Win_Game : Window_Base_UGUI
 
     public override void update()
     {
-        // The rope length is turned into a string and parsed as an int, so the value shown here
-        // must format as a whole number or int.Parse throws.
-        int tmpVal = int.Parse(Mono_Singleton<GL_Game>._instance.CurFishRopeLength.ToString());
+        int depth = Mono_Singleton<GL_Game>._instance.CurFishRopeLength;
         // Depths under 10 show an empty label.
-        if (tmpVal >= 10)
+        if (depth >= 10)
         {
-            setText("text_deepNum", "-" + int.Parse(Mono_Singleton<GL_Game>._instance.CurFishRopeLength.ToString()) + "m");
+            setText("text_deepNum", "-" + depth + "m");
         }
         else
         {

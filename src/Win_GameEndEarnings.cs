@@ -134,7 +134,6 @@ public class Win_GameEndEarnings : Window_Base_UGUI
 
     IEnumerator TotalDo(int startNum, int endNum, float time)
     {
-        int interval = endNum - startNum;
         float dur = 0;
 
         while (dur < time)
@@ -224,7 +223,6 @@ public class Win_GameEndEarnings : Window_Base_UGUI
 
     IEnumerator NumChange(int startNum, int endNum, float time)
     {
-        int interval = endNum - startNum;
         float dur = 0;
 
         while (dur < time)

@@ -266,7 +266,7 @@ public class Win_GameMain : Window_Base_UGUI
         setText("text_length_next", nextLength);
 
         // Gray means unaffordable: the button keeps normal colors but is not clickable.
-        setButtonInteractable("btn_length", state == EButtonState.Gray ? false : true);
+        setButtonInteractable("btn_length", state != EButtonState.Gray);
 
         // In AD state the ad frame and icon replace the price text.
         getGameObject("obj_length_frame").SetActive(state == EButtonState.AD);
@@ -302,11 +302,11 @@ public class Win_GameMain : Window_Base_UGUI
         int offlineEarningsMoney = Mono_Singleton<GL_Game>._instance.GetOfflineEarnings();
         setText("text_OE_next", "$" + offlineEarningsMoney);
 
-        setButtonInteractable("btn_OE", state == EButtonState.Gray ? false : true);
+        setButtonInteractable("btn_OE", state != EButtonState.Gray);
 
         getGameObject("obj_OE_frame").SetActive(state == EButtonState.AD);
         getGameObject("obj_OE_ad").SetActive(state == EButtonState.AD);
-        getUIGameObject<Text>("text_OE_next").SetActive(!(state == EButtonState.AD));
+        getUIGameObject<Text>("text_OE_next").SetActive(state != EButtonState.AD);
     }
 
     private void ShowStr(EButtonState state)
@@ -337,11 +337,11 @@ public class Win_GameMain : Window_Base_UGUI
         int strengthMoney = Mono_Singleton<GL_Game>._instance.GetStrengthMoney();
         setText("text_str_next", "$" + strengthMoney);
 
-        setButtonInteractable("btn_strength", state == EButtonState.Gray ? false : true);
+        setButtonInteractable("btn_strength", state != EButtonState.Gray);
 
         getGameObject("obj_str_frame").SetActive(state == EButtonState.AD);
         getGameObject("obj_str_ad").SetActive(state == EButtonState.AD);
-        getUIGameObject<Text>("text_str_next").SetActive(!(state == EButtonState.AD));
+        getUIGameObject<Text>("text_str_next").SetActive(state != EButtonState.AD);
     }
 
     void ChangeMoney()
@@ -372,7 +372,6 @@ public class Win_GameMain : Window_Base_UGUI
 
     IEnumerator NumChange(int startNum, int endNum, float time)
     {
-        int interval = endNum - startNum;
         float dur = 0;
 
         while (dur < time)

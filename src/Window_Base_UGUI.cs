@@ -30,13 +30,10 @@ public abstract class Window_Base_UGUI : UGUI_Base
     {
         int count = list.Count;
         int halfCount = (list.Count + 1) / 2;
-        // addDown is computed but not used.
-        bool addDown = halfCount * 2 > count;
         for (int i = 0; i < count; i++)
         {
             Selectable self = list[i].GetComponent<Selectable>();
-            Navigation nav;
-            nav = new Navigation();
+            Navigation nav = new Navigation();
             nav.mode = Navigation.Mode.Explicit;
             if (i < halfCount)
             {
@@ -92,8 +89,7 @@ public abstract class Window_Base_UGUI : UGUI_Base
             int index = (i + 1) % list.Count;
             int lastIndex = (i - 1 + list.Count) % list.Count;
             Selectable self = list[i].GetComponent<Selectable>();
-            Navigation nav;
-            nav = new Navigation();
+            Navigation nav = new Navigation();
             nav.mode = Navigation.Mode.Explicit;
             if (isVertical)
             {
@@ -116,8 +112,7 @@ public abstract class Window_Base_UGUI : UGUI_Base
             int index = (i + 1) % list.Count;
             int lastIndex = (i - 1 + list.Count) % list.Count;
             Selectable self = list[i].GetComponent<Selectable>();
-            Navigation nav;
-            nav = new Navigation();
+            Navigation nav = new Navigation();
             nav.mode = Navigation.Mode.Explicit;
             if (isVertical)
             {
@@ -143,8 +138,7 @@ public abstract class Window_Base_UGUI : UGUI_Base
         for (int i = 0; i < list.Count; i++)
         {
             Selectable self = list[i].GetComponent<Selectable>();
-            Navigation nav;
-            nav = new Navigation();
+            Navigation nav = new Navigation();
             nav.mode = Navigation.Mode.Explicit;
             int x = i / gridWidth;
             int y = i % gridWidth;
@@ -191,8 +185,7 @@ public abstract class Window_Base_UGUI : UGUI_Base
             {
                 
                 Selectable self = list[i][j].GetComponent<Selectable>();
-                Navigation nav;
-                nav = new Navigation();
+                Navigation nav = new Navigation();
                 nav.mode = Navigation.Mode.Explicit;
                 if (j > 0)
                 {
