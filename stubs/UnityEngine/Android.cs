@@ -75,7 +75,7 @@ namespace UnityEngine
             if (go != null) go.SendMessage(method, payload);
         }
 
-        internal object Static(string name)
+        internal object AnswerStatic(string name)
         {
             if (className == AdSdk && name == "getInstance") return new AndroidJavaObject(AdSdk);
             if (className == UnityPlayer && name == "currentActivity") return new AndroidJavaObject(Activity);
@@ -90,13 +90,13 @@ namespace UnityEngine
 
         public T CallStatic<T>(string methodName, params object[] args)
         {
-            object answer = Static(methodName);
+            object answer = AnswerStatic(methodName);
             return answer is T ? (T)answer : default(T);
         }
 
         public T GetStatic<T>(string fieldName)
         {
-            object answer = Static(fieldName);
+            object answer = AnswerStatic(fieldName);
             return answer is T ? (T)answer : default(T);
         }
     }

@@ -1,9 +1,16 @@
-// Stand-in for Unity's Camera, renderers, Animator, audio and asset types (Sprite, Texture2D, AudioClip, Font, Material): they keep what the game reads back; nothing is drawn or played.
+// Stand-in for Unity's Camera, Canvas, renderers, Animator, audio and asset types (Sprite, Texture2D, AudioClip, Font, Material): they keep what the game reads back; nothing is drawn or played.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    public class Canvas : Behaviour
+    {
+        public int sortingOrder;
+        public bool overrideSorting;
+        public Camera worldCamera;
+    }
+
     // An orthographic camera looking along +z; the screen is Screen.width x Screen.height, origin bottom-left.
     public class Camera : Behaviour
     {
@@ -142,7 +149,6 @@ namespace UnityEngine
     public class Font : Object
     {
         public Font() { }
-        public Font(string name) { this.name = name; }
     }
 
     public class Material : Object

@@ -182,9 +182,9 @@ namespace UnityEngine
             {
                 return;
             }
-            bool was = activeInHierarchy;
+            bool wasActive = activeInHierarchy;
             m_Active = value;
-            Engine.ActivityChanged(this, was);
+            Engine.ActivityChanged(this, wasActive);
         }
 
         public T AddComponent<T>() where T : Component
@@ -364,7 +364,7 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return Engine.StartCoroutine(this, routine, null);
+            return Engine.StartCoroutine(this, routine);
         }
 
         public void StopCoroutine(string methodName)

@@ -151,7 +151,7 @@ namespace UnityEngine
                     if (args.Length == 1 && Parse(args[0], out a) && a >= 0) { Player.Run(a); return; }
                     break;
                 case "tap":
-                    if (args.Length == 0) { Tap(540f, 960f); return; }
+                    if (args.Length == 0) { Tap(Screen.width / 2f, Screen.height / 2f); return; }
                     if (args.Length == 2 && Parse(args[0], out a) && Parse(args[1], out b)) { Tap(a, b); return; }
                     break;
                 case "drag":

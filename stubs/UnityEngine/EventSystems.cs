@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.EventSystems: UIBehaviour, the pointer/submit handler interfaces, event data,
+// Stand-in for Unity's UnityEngine.EventSystems: UIBehaviour, the pointer handler interfaces, event data,
 // ExecuteEvents and an EventSystem that raycasts UI Graphics by their rectangles and turns mouse button 0 into
 // pointer down / up / click.
 using System;

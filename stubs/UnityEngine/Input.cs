@@ -103,7 +103,7 @@ namespace UnityEngine
         {
             queue.Clear();
             EndFrame();
-            mouse = new Vector3(0f, 0f, 0f);
+            mouse = Vector3.zero;
         }
     }
 }

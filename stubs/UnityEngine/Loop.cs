@@ -53,7 +53,6 @@ namespace UnityEngine
         internal float m_ResumeAt;
         internal AsyncOperation m_WaitOp;
         internal Coroutine m_WaitRoutine;
-        internal Coroutine m_Parent;
     }
 
     /// <summary>The host's handle on the player loop: it registers scenes, starts the first one and runs frames.</summary>
@@ -365,13 +364,13 @@ namespace UnityEngine
             }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, Coroutine parent)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
                 return null;
             }
-            Coroutine co = new Coroutine { m_Owner = owner, m_Routine = routine, m_Parent = parent };
+            Coroutine co = new Coroutine { m_Owner = owner, m_Routine = routine };
             if (!owner.isActiveAndEnabled)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
@@ -406,22 +405,22 @@ namespace UnityEngine
                 co.m_Done = true;
                 return;
             }
-            object y = co.m_Routine.Current;
-            if (y is WaitForSeconds w)
+            object yielded = co.m_Routine.Current;
+            if (yielded is WaitForSeconds w)
             {
                 co.m_ResumeAt = Time.time + w.m_Seconds;
             }
-            else if (y is AsyncOperation op)
+            else if (yielded is AsyncOperation op)
             {
                 co.m_WaitOp = op;
             }
-            else if (y is Coroutine c)
+            else if (yielded is Coroutine c)
             {
                 co.m_WaitRoutine = c;
             }
-            else if (y is IEnumerator inner)
+            else if (yielded is IEnumerator inner)
             {
-                co.m_WaitRoutine = StartCoroutine(co.m_Owner, inner, co);
+                co.m_WaitRoutine = StartCoroutine(co.m_Owner, inner);
             }
         }
 

@@ -202,7 +202,7 @@ namespace UnityEngine.Rendering
 
 namespace UnityEngine.Diagnostics
 {
-    // Placeholder only: GL_Input has `using UnityEngine.Diagnostics;` but calls nothing from it,
-    // and a namespace needs at least one type to exist.
-    public static class DiagnosticsPlaceholder { }
+    // GL_Input has `using UnityEngine.Diagnostics;` but calls nothing from it, and a namespace
+    // needs at least one type to exist.
+    public static class Utils { }
 }

@@ -49,8 +49,8 @@ namespace UnityEngine
                     Rect b = boxes[j].Bounds();
                     if (a.xMin < b.xMax && b.xMin < a.xMax && a.yMin < b.yMax && b.yMin < a.yMax)
                     {
-                        int x = boxes[i].GetInstanceID(), y = boxes[j].GetInstanceID();
-                        long key = ((long)System.Math.Min(x, y) << 32) | (uint)System.Math.Max(x, y);
+                        int firstId = boxes[i].GetInstanceID(), secondId = boxes[j].GetInstanceID();
+                        long key = ((long)System.Math.Min(firstId, secondId) << 32) | (uint)System.Math.Max(firstId, secondId);
                         now.Add(key);
                         if (!s_Touching.Contains(key))
                         {

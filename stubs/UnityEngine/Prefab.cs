@@ -381,8 +381,7 @@ namespace UnityEngine
                 Array copy = Array.CreateInstance(type.GetElementType(), arr.Length);
                 for (int i = 0; i < arr.Length; i++)
                 {
-                    bool s;
-                    copy.SetValue(CopyValue(arr.GetValue(i), map, out s), i);
+                    copy.SetValue(CopyValue(arr.GetValue(i), map, out _), i);
                 }
                 return copy;
             }
@@ -391,8 +390,7 @@ namespace UnityEngine
                 IList copy = (IList)Activator.CreateInstance(type);
                 foreach (object item in (IList)value)
                 {
-                    bool s;
-                    copy.Add(CopyValue(item, map, out s));
+                    copy.Add(CopyValue(item, map, out _));
                 }
                 return copy;
             }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.UI (uGUI): Graphic, Image, Text, Selectable, Button, Toggle, ToggleGroup, Slider,
-// Dropdown, Canvas, GraphicRaycaster, Mask, MaskUtilities, StencilMaterial, LayoutRebuilder. Plain: nothing is drawn
+// Dropdown, GraphicRaycaster, Mask, MaskUtilities, StencilMaterial, LayoutRebuilder. Plain: nothing is drawn
 // and nothing is laid out; the components keep their settings and raise their events.
 using System;
 using System.Collections.Generic;
@@ -9,13 +9,6 @@ using UnityEngine.Rendering;
 
 namespace UnityEngine.UI
 {
-    public class Canvas : Behaviour
-    {
-        public int sortingOrder;
-        public bool overrideSorting;
-        public Camera worldCamera;
-    }
-
     public class GraphicRaycaster : UIBehaviour
     {
     }
@@ -197,7 +190,7 @@ namespace UnityEngine.UI
             get
             {
                 ColorBlock cb = new ColorBlock();
-                cb.normalColor = new Color(1f, 1f, 1f, 1f);
+                cb.normalColor = Color.white;
                 cb.highlightedColor = new Color(245f / 255f, 245f / 255f, 245f / 255f, 1f);
                 cb.pressedColor = new Color(200f / 255f, 200f / 255f, 200f / 255f, 1f);
                 cb.selectedColor = new Color(245f / 255f, 245f / 255f, 245f / 255f, 1f);
