@@ -1,4 +1,4 @@
-// Jobs 6, 7, 8, 10, 11 and 12: upgrades, ad rewards, the treasure chest, the subscription, the network
+// Upgrades, ad rewards, the treasure chest, the subscription, the network
 // error window and the Apple build's prompts, each driven through the game's windows.
 using System;
 using System.Linq;
@@ -18,7 +18,7 @@ public class AdTests
         return g.Log.Count(l => l.Contains(part));
     }
 
-    // Job 6.
+    // Upgrades bought with money.
     [Fact]
     public void UpgradesAreBoughtAtTheirPricesThenGrayAndTheTutorialClosesOnLength()
     {
@@ -54,7 +54,7 @@ public class AdTests
         }
     }
 
-    // Job 7: bomb ad.
+    // Ad reward: bombs.
     [Fact]
     public void BombAdGivesThreeBombs()
     {
@@ -67,7 +67,7 @@ public class AdTests
         }
     }
 
-    // Job 7: golden mode.
+    // Ad reward: golden mode.
     [Fact]
     public void GoldenModeAdSwapsTheFieldForGoldenFish()
     {
@@ -84,7 +84,7 @@ public class AdTests
         }
     }
 
-    // Job 7: double collect on the end window.
+    // Ad reward: double collect on the end window.
     [Fact]
     public void DoubleCollectAdPaysEightTimesTheCatch()
     {
@@ -104,7 +104,7 @@ public class AdTests
         }
     }
 
-    // Job 7: offline earnings by ad.
+    // Ad reward: offline earnings.
     [Fact]
     public void OfflineEarningsAdPaysFourTimes()
     {
@@ -120,7 +120,7 @@ public class AdTests
         }
     }
 
-    // Jobs 6 and 7: the upgrade offer rolled after a round is shown as AD and bought by watching the ad.
+    // The upgrade offer rolled after a round is shown as AD and bought by watching the ad.
     [Fact]
     public void OfferedUpgradeShowsAdAndIsBoughtByWatchingIt()
     {
@@ -148,7 +148,7 @@ public class AdTests
         }
     }
 
-    // Job 7: launch and banner ads.
+    // Launch and banner ads.
     [Fact]
     public void LaunchAndBannerAdsPlayForNonSubscribersOnly()
     {
@@ -161,7 +161,7 @@ public class AdTests
         }
     }
 
-    // Jobs 7 and 11: without a network the bomb ad opens Win_ErrorNetwork; close hides it, open asks the
+    // Without a network the bomb ad opens Win_ErrorNetwork; close hides it, open asks the
     // phone for its settings and hides it.
     [Fact]
     public void WithoutNetworkTheBombAdOpensTheErrorWindowWhichClosesOrOpensSettings()
@@ -184,7 +184,7 @@ public class AdTests
         }
     }
 
-    // Job 8.
+    // Treasure chest.
     [Fact]
     public void CaughtChestCountsDownOpensByAdAndItsWindowClosesWhenTimeRunsOut()
     {
@@ -234,7 +234,7 @@ public class AdTests
         }
     }
 
-    // Job 10.
+    // Subscription (Win_BuyVIP).
     [Fact]
     public void VipWindowAsksTheStoreButNothingIsUnlocked()
     {
@@ -261,7 +261,7 @@ public class AdTests
         }
     }
 
-    // Job 12.
+    // The Apple build's prompts.
     [Fact]
     public void AppleBuildOffersVipOnRoundFiveShareOnSixAndReviewOnEleven()
     {

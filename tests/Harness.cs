@@ -154,7 +154,7 @@ public static class Saves
             {
                 if (f._fishType == type && f.FishState == EFishState.Live)
                 {
-                    f.RebirthFish(Game.Main.FishhookPosition, 0);
+                    f.RebirthFish(Game.Main.FishhookPosition, (int)EFishForward.Right);
                     Player.Frame();
                     return f;
                 }

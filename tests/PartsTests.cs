@@ -1,4 +1,4 @@
-// Jobs 19, 20 and 21: the UI parts, camera and background, audio; and the navigation and stencil rules.
+// The UI parts, camera and background, audio; and the navigation and stencil rules.
 using System.Collections.Generic;
 using System.Linq;
 using UI;

@@ -1,4 +1,4 @@
-// Jobs 3, 4 and 5: a round of fishing, the bad fish, the bomb.
+// A round of fishing, the bad fish and the bomb.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

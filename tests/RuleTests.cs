@@ -1,4 +1,4 @@
-// The rules behind jobs 2, 3, 5, 6, 7 and 8: upgrade prices, the bomb allowance and count, the offline cap,
+// The game's rules: upgrade prices, the bomb allowance and count, the offline cap,
 // the chest price and countdown's start, the ad-paid upgrade offer and the interstitial count.
 using System.Collections.Generic;
 using System.Linq;

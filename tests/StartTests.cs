@@ -1,4 +1,4 @@
-// Jobs 1, 2 and 16: a new player, a returning player, the save file.
+// A new player, a returning player and the save file.
 using System;
 using System.IO;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 9, 13, 14, 15, 17 and 18: settings, exit, language, developer console, data table, UI manager;
+// Settings, exit, language, developer console, data table, UI manager;
 // and the UI manager's stacking rules.
 using System.Globalization;
 using System.Linq;
