@@ -366,7 +366,7 @@ public class GL_CoreData : Mono_Singleton<GL_CoreData>
 
     private void SaveData()
     {
-        _fileReadWirte.Wirte(_data);
+        _fileReadWirte.Write(_data);
     }
 
     //播放声音

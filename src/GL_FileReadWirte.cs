@@ -15,7 +15,7 @@ public class GL_FileReadWirte
         _filePath = Application.persistentDataPath + "/" + path;
     }
 
-    public void Wirte(object obj)
+    public void Write(object obj)
     {
         using Stream stream = File.Open(_filePath, FileMode.Create);
         if (null == stream)

@@ -127,7 +127,7 @@ public static class Saves
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
         GL_FileReadWirte file = new GL_FileReadWirte();
         file.Init("FishData");
-        file.Wirte(data);
+        file.Write(data);
     }
 
     /// <summary>A save folder of a new player's progress (changed by edit), last played that many minutes ago.</summary>
